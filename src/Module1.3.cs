@@ -28,91 +28,91 @@ internal partial class Module1 {
         // such as 262 or 0, falls through to the final return.
         switch (iType) {
             case 91:
-                iReturn = cowe(accessoptionsmapPtr);
+                iReturn = coxi(accessoptionsmapPtr);
                 return iReturn;
             case 256:
-                iReturn = cowv(accessoptionsmapPtr);
+                iReturn = coxz(accessoptionsmapPtr);
                 return iReturn;
             case 257:
-                iReturn = cowt(accessoptionsmapPtr);
+                iReturn = coxx(accessoptionsmapPtr);
                 return iReturn;
             case 258:
-                iReturn = cowr(accessoptionsmapPtr);
+                iReturn = coxv(accessoptionsmapPtr);
                 return iReturn;
             case 259:
-                iReturn = cowq(accessoptionsmapPtr);
+                iReturn = coxu(accessoptionsmapPtr);
                 return iReturn;
             case 260:
-            // Codes 260 and 375 share one case, so both read the same option through cowc; the
+            // Codes 260 and 375 share one case, so both read the same option through coxg; the
             // setter below joins them the same way.
             case 375:
-                iReturn = cowc(accessoptionsmapPtr);
+                iReturn = coxg(accessoptionsmapPtr);
                 return iReturn;
             case 261:
-                iReturn = cowp(accessoptionsmapPtr);
+                iReturn = coxt(accessoptionsmapPtr);
                 return iReturn;
             case 267:
-                iReturn = cown(accessoptionsmapPtr);
+                iReturn = coxr(accessoptionsmapPtr);
                 return iReturn;
             case 268:
-                iReturn = cowl(accessoptionsmapPtr);
+                iReturn = coxp(accessoptionsmapPtr);
                 return iReturn;
             case 285:
-                iReturn = cowg(accessoptionsmapPtr);
+                iReturn = coxk(accessoptionsmapPtr);
                 return iReturn;
             case 288:
-                iReturn = cowj(accessoptionsmapPtr);
+                iReturn = coxn(accessoptionsmapPtr);
                 return iReturn;
             case 306:
-                iReturn = cowi(accessoptionsmapPtr);
+                iReturn = coxm(accessoptionsmapPtr);
                 return iReturn;
             case 329:
-                iReturn = cowh(accessoptionsmapPtr);
+                iReturn = coxl(accessoptionsmapPtr);
                 return iReturn;
             case 334:
-                iReturn = cowm(accessoptionsmapPtr);
+                iReturn = coxq(accessoptionsmapPtr);
                 return iReturn;
             case 335:
-                iReturn = cowf(accessoptionsmapPtr);
+                iReturn = coxj(accessoptionsmapPtr);
                 return iReturn;
             case 338:
-                iReturn = cowo(accessoptionsmapPtr);
+                iReturn = coxs(accessoptionsmapPtr);
                 return iReturn;
             case 339:
-                iReturn = cowk(accessoptionsmapPtr);
+                iReturn = coxo(accessoptionsmapPtr);
                 return iReturn;
             case 344:
-                iReturn = cowd(accessoptionsmapPtr);
+                iReturn = coxh(accessoptionsmapPtr);
                 return iReturn;
             case 362:
-                iReturn = cowu(accessoptionsmapPtr);
+                iReturn = coxy(accessoptionsmapPtr);
                 return iReturn;
             case 363:
-                iReturn = cows(accessoptionsmapPtr);
+                iReturn = coxw(accessoptionsmapPtr);
                 return iReturn;
             case 379:
-                iReturn = cowb(accessoptionsmapPtr);
+                iReturn = coxf(accessoptionsmapPtr);
                 return iReturn;
             case 380:
-                iReturn = cowa(accessoptionsmapPtr);
+                iReturn = coxe(accessoptionsmapPtr);
                 return iReturn;
             case 381:
-                iReturn = covz(accessoptionsmapPtr);
+                iReturn = coxd(accessoptionsmapPtr);
                 return iReturn;
             case 382:
-                iReturn = covy(accessoptionsmapPtr);
+                iReturn = coxc(accessoptionsmapPtr);
                 return iReturn;
             case 383:
-                iReturn = covx(accessoptionsmapPtr);
+                iReturn = coxb(accessoptionsmapPtr);
                 return iReturn;
             case 384:
-                iReturn = covw(accessoptionsmapPtr);
+                iReturn = coxa(accessoptionsmapPtr);
                 return iReturn;
             case 385:
-                iReturn = covv(accessoptionsmapPtr);
+                iReturn = cowz(accessoptionsmapPtr);
                 return iReturn;
             case 386:
-                iReturn = covu(accessoptionsmapPtr);
+                iReturn = cowy(accessoptionsmapPtr);
                 return iReturn;
         }
         // Reached only for unrecognised codes; for example iType 262 matches no case and the
@@ -140,91 +140,91 @@ internal partial class Module1 {
             case 91:
                 // iIndex is narrowed to sbyte before the write; 1 stays 1, while under C#'s
                 // default unchecked conversion 200 keeps only its low eight bits and becomes -56.
-                cpcu(accessoptionsmapPtr, (sbyte)iIndex);
+                cpcv(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 256:
-                cpee(accessoptionsmapPtr, (sbyte)iIndex);
+                cpef(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 257:
-                cpec(accessoptionsmapPtr, (sbyte)iIndex);
+                cped(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 258:
-                cpea(accessoptionsmapPtr, (sbyte)iIndex);
+                cpeb(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 259:
-                cpdw(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdx(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 260:
-            // As in the getter, 260 and 375 both write through cpdy, so setting either code
+            // As in the getter, 260 and 375 both write through cpdz, so setting either code
             // changes the value that the other one reads back.
             case 375:
-                cpdy(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdz(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 261:
-                cpdu(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdv(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 267:
-                cpds(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdt(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 268:
-                cpdq(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdr(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 285:
-                cpcy(accessoptionsmapPtr, (sbyte)iIndex);
+                cpcz(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 288:
-                cpdo(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdp(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 306:
-                cpdm(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdn(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 329:
-                cpde(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdf(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 334:
-                cpdk(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdl(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 335:
-                cpcw(accessoptionsmapPtr, (sbyte)iIndex);
+                cpcx(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 338:
-                cpdi(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdj(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 339:
-                cpdg(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdh(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 344:
-                cpcs(accessoptionsmapPtr, (sbyte)iIndex);
+                cpct(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 362:
-                cpdc(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdd(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 363:
-                cpda(accessoptionsmapPtr, (sbyte)iIndex);
+                cpdb(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 379:
-                covt(accessoptionsmapPtr, (sbyte)iIndex);
+                cowx(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 380:
-                covs(accessoptionsmapPtr, (sbyte)iIndex);
+                coww(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 381:
-                cpcr(accessoptionsmapPtr, (sbyte)iIndex);
+                cpcq(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 382:
-                cpcp(accessoptionsmapPtr, (sbyte)iIndex);
+                cpco(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 383:
-                cpcn(accessoptionsmapPtr, (sbyte)iIndex);
+                cpcm(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 384:
-                cpcl(accessoptionsmapPtr, (sbyte)iIndex);
+                cpck(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 385:
-                cpcj(accessoptionsmapPtr, (sbyte)iIndex);
+                cpci(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
             case 386:
-                cpch(accessoptionsmapPtr, (sbyte)iIndex);
+                cpcg(accessoptionsmapPtr, (sbyte)iIndex);
                 return getDatasetItem;
         }
         // No case matched, so no write helper was called and the options map is left untouched.

@@ -213,9 +213,9 @@ internal partial class Module1
 		*(int*)((byte*)self + 20) = *(int*)((byte*)source + 20);
 		*(int*)((byte*)self + 24) = *(int*)((byte*)source + 24);
 		*(int*)((byte*)self + 28) = *(int*)((byte*)source + 28);
-		// The string at offset 32 goes through coyu rather than a raw copy, so the string's own
+		// The string at offset 32 goes through AssignString rather than a raw copy, so the string's own
 		// copy rules apply.
-		coyu((CSGString*)((byte*)self + 32), (CSGString*)((byte*)source + 32));
+		AssignString((CSGString*)((byte*)self + 32), (CSGString*)((byte*)source + 32));
 		*(int*)((byte*)self + 36) = *(int*)((byte*)source + 36);
 		*(int*)((byte*)self + 40) = *(int*)((byte*)source + 40);
 		*(int*)((byte*)self + 44) = *(int*)((byte*)source + 44);
@@ -273,29 +273,29 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Copies a CBSalesListCollection field by field and returns self. coqu copies the CDObject
-	/// base first. The strings at offsets 28, 32, 60, 72, 84, 88 and 100 go through coyu, and the
+	/// Copies a CBSalesListCollection field by field and returns self. AssignObject copies the CDObject
+	/// base first. The strings at offsets 28, 32, 60, 72, 84, 88 and 100 go through AssignString, and the
 	/// doubles, ints and single bytes are copied raw.
 	/// </summary>
 	internal unsafe static CBSalesListCollection* bmmu(CBSalesListCollection* self, CBSalesListCollection* source)
 	{
-		coqu((CDObject*)self, (CDObject*)source);
-		coyu((CSGString*)((byte*)self + 28), (CSGString*)((byte*)source + 28));
-		coyu((CSGString*)((byte*)self + 32), (CSGString*)((byte*)source + 32));
+		AssignObject((CDObject*)self, (CDObject*)source);
+		AssignString((CSGString*)((byte*)self + 28), (CSGString*)((byte*)source + 28));
+		AssignString((CSGString*)((byte*)self + 32), (CSGString*)((byte*)source + 32));
 		*(double*)((byte*)self + 40) = *(double*)((byte*)source + 40);
 		*(double*)((byte*)self + 48) = *(double*)((byte*)source + 48);
 		*(int*)((byte*)self + 56) = *(int*)((byte*)source + 56);
-		coyu((CSGString*)((byte*)self + 60), (CSGString*)((byte*)source + 60));
+		AssignString((CSGString*)((byte*)self + 60), (CSGString*)((byte*)source + 60));
 		*(int*)((byte*)self + 64) = *(int*)((byte*)source + 64);
 		*((byte*)self + 68) = *((byte*)source + 68);
-		coyu((CSGString*)((byte*)self + 72), (CSGString*)((byte*)source + 72));
+		AssignString((CSGString*)((byte*)self + 72), (CSGString*)((byte*)source + 72));
 		*(int*)((byte*)self + 76) = *(int*)((byte*)source + 76);
 		*(int*)((byte*)self + 80) = *(int*)((byte*)source + 80);
-		coyu((CSGString*)((byte*)self + 84), (CSGString*)((byte*)source + 84));
-		coyu((CSGString*)((byte*)self + 88), (CSGString*)((byte*)source + 88));
+		AssignString((CSGString*)((byte*)self + 84), (CSGString*)((byte*)source + 84));
+		AssignString((CSGString*)((byte*)self + 88), (CSGString*)((byte*)source + 88));
 		*(int*)((byte*)self + 92) = *(int*)((byte*)source + 92);
 		*((byte*)self + 96) = *((byte*)source + 96);
-		coyu((CSGString*)((byte*)self + 100), (CSGString*)((byte*)source + 100));
+		AssignString((CSGString*)((byte*)self + 100), (CSGString*)((byte*)source + 100));
 		*(int*)((byte*)self + 104) = *(int*)((byte*)source + 104);
 		*(int*)((byte*)self + 108) = *(int*)((byte*)source + 108);
 		return self;

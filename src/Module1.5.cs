@@ -8,125 +8,101 @@
  * CBNetworkSetup into another. Any amount within 5e-09 of zero counts as zero.
  */
 using System;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 
 internal partial class Module1
 {
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CDObject* AssignObject(CDObject* target, CDObject* source);
+	internal unsafe static CDObject* AssignObject(CDObject* target, CDObject* source)
+	{
+		// Each object keeps its own vtable pointer at 0; the base members after it are copied.
+		Buffer.MemoryCopy((byte*)source + 4, (byte*)target + 4, 24, 24);
+		return target;
+	}
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern COMPANYDATAMODE GetCompanyDataMode(DDataContext* dataContext);
+	internal unsafe static COMPANYDATAMODE GetCompanyDataMode(DDataContext* dataContext) => dataContext->companyDataMode;
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CBVATLedgerRecord* GetVatLedgerRecord(jey* ledgerRecord);
+	internal unsafe static CBVATLedgerRecord* GetVatLedgerRecord(jey* ledgerRecord) => (CBVATLedgerRecord*)NativeHandles.Pointer(ledgerRecord->handle);
 
 	/// <summary>
 	/// The answer decides between three amounts and two: it gates the offset 48 check in
 	/// IsVatTransferRequired and picks the ledger getters in LoadVatTransferAmounts.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern bool IsExtendedVatMode(DDataContext* dataContext);
+	internal unsafe static bool IsExtendedVatMode(DDataContext* dataContext) => dataContext->extendedVatMode != 0;
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CSGString* AssignString(CSGString* target, CSGString* source);
+	internal unsafe static CSGString* AssignString(CSGString* target, CSGString* source) => AssignString(target, cpew(source));
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern CSGString* AssignString(CSGString* target, sbyte* source);
+	internal unsafe static CSGString* AssignString(CSGString* target, sbyte* source)
+	{
+		target->text = NativeHandles.AddText(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)source));
+		return target;
+	}
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern CSGString* AssignString(CSGString* target, char* source);
+	internal unsafe static CSGString* AssignString(CSGString* target, char* source)
+	{
+		target->text = NativeHandles.AddText(System.Text.Encoding.Latin1.GetBytes(new string(source)));
+		return target;
+	}
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CBVATReturnArchive* GetVatReturnArchive(jev* returnArchive);
+	internal unsafe static CBVATReturnArchive* GetVatReturnArchive(jev* returnArchive) => (CBVATReturnArchive*)NativeHandles.Pointer(returnArchive->handle);
 
 	/// <summary>
 	/// IsVatTransferRequired tests this amount against the 5e-09 tolerance when the record is only
 	/// partly transferred.
 	/// </summary>
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern double GetLedgerRecordAmount(CDPersistentVATLedgerRecord* record);
+	internal unsafe static double GetLedgerRecordAmount(CDPersistentVATLedgerRecord* record) => record->amount;
 
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern CBVATReturn* GetVatReturn(iwm* vatReturn);
+	internal unsafe static CBVATReturn* GetVatReturn(iwm* vatReturn) => (CBVATReturn*)NativeHandles.Pointer(vatReturn->handle);
 
 	/// <summary>
 	/// Guards the archive reads in LoadVatTransferAmounts; if this is false, the amounts come from
 	/// the ledger record even when it is fully transferred.
 	/// </summary>
-	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static extern bool HasVatReturnArchive(jev* returnArchive);
+	internal unsafe static bool HasVatReturnArchive(jev* returnArchive) => returnArchive->handle != 0;
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern double GetLedgerStandardSecondAmount(CDPersistentVATLedgerRecord* record);
+	internal unsafe static double GetLedgerStandardSecondAmount(CDPersistentVATLedgerRecord* record) => record->standardSecondAmount;
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern double GetLedgerStandardFirstAmount(CDPersistentVATLedgerRecord* record);
+	internal unsafe static double GetLedgerStandardFirstAmount(CDPersistentVATLedgerRecord* record) => record->standardFirstAmount;
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	internal unsafe static extern double GetLedgerExtendedSecondAmount(CDPersistentVATLedgerRecord* record);
+	internal unsafe static double GetLedgerExtendedSecondAmount(CDPersistentVATLedgerRecord* record) => record->extendedSecondAmount;
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern double GetLedgerExtendedFirstAmount(CDPersistentVATLedgerRecord* record);
+	internal unsafe static double GetLedgerExtendedFirstAmount(CDPersistentVATLedgerRecord* record) => record->extendedFirstAmount;
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern double GetLedgerExtendedThirdAmount(CDPersistentVATLedgerRecord* record);
+	internal unsafe static double GetLedgerExtendedThirdAmount(CDPersistentVATLedgerRecord* record) => record->extendedThirdAmount;
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	internal unsafe static extern double GetArchiveSecondAmount(CDPersistentVATReturnArchive* archive);
+	internal unsafe static double GetArchiveSecondAmount(CDPersistentVATReturnArchive* archive) => archive->secondAmount;
 
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern double GetArchiveFirstAmount(CDPersistentVATReturnArchive* archive);
+	internal unsafe static double GetArchiveFirstAmount(CDPersistentVATReturnArchive* archive) => archive->firstAmount;
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
-	internal unsafe static extern double GetArchiveThirdAmount(CDPersistentVATReturnArchive* archive);
+	internal unsafe static double GetArchiveThirdAmount(CDPersistentVATReturnArchive* archive) => archive->thirdAmount;
 
 	/// <summary>
 	/// The status drives both methods below: PART can make a transfer required, and ALL sends
 	/// loading to the archived return.
 	/// </summary>
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.ThisCall, EntryPoint = "", SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern eVatTransferedStatus.eVatTransferedStatus GetTransferedStatus(CDPersistentVATLedgerRecord* record);
+	internal unsafe static eVatTransferedStatus.eVatTransferedStatus GetTransferedStatus(CDPersistentVATLedgerRecord* record) => record->transferedStatus;
 
 	/// <summary>
 	/// Returns 1 when a transfer is required and 0 otherwise, using only the amounts already stored

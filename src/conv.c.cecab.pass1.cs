@@ -25,7 +25,7 @@ internal partial class Module1
     // 5 a negative Debtors amount, types 6 and 25 a negative Creditors amount, and types 7 to 10 a
     // positive Creditors amount. For example, cquc 100.004 and cqub 20 round to 120.00, so type 3
     // yields Debtors and -120.00. The sign is applied after rounding.
-    switch (crlt((CDPersistentTransplit*) transplit) - 1)
+    switch ((int) crlt((CDPersistentTransplit*) transplit) - 1)
     {
       case 0:
       case 23:
@@ -123,7 +123,7 @@ internal partial class Module1
   internal static unsafe CBVATReturn* cfbp(CBVATReturn* target, CBVATReturn* source)
   {
     // The CDObject base portion is copied first, and the derived members start at offset 28.
-    coqu((CDObject*) target, (CDObject*) source);
+    AssignObject((CDObject*) target, (CDObject*) source);
     cwzl((iwi*) ((nint) target + 28), (iwi*) ((nint) source + 28));
     *(int *) ((nint) target + 32) = *(int *) ((nint) source + 32);
     *(ushort *) ((nint) target + 36) = *(ushort *) ((nint) source + 36);
@@ -146,23 +146,23 @@ internal partial class Module1
     *(ushort *) ((nint) target + 80) = *(ushort *) ((nint) source + 80);
     *(ushort *) ((nint) target + 82) = *(ushort *) ((nint) source + 82);
     *(ushort *) ((nint) target + 84) = *(ushort *) ((nint) source + 84);
-    coyu((CSGString*) ((nint) target + 88), (CSGString*) ((nint) source + 88));
-    coyu((CSGString*) ((nint) target + 92), (CSGString*) ((nint) source + 92));
-    coyu((CSGString*) ((nint) target + 96), (CSGString*) ((nint) source + 96));
-    coyu((CSGString*) ((nint) target + 100), (CSGString*) ((nint) source + 100));
+    AssignString((CSGString*) ((nint) target + 88), (CSGString*) ((nint) source + 88));
+    AssignString((CSGString*) ((nint) target + 92), (CSGString*) ((nint) source + 92));
+    AssignString((CSGString*) ((nint) target + 96), (CSGString*) ((nint) source + 96));
+    AssignString((CSGString*) ((nint) target + 100), (CSGString*) ((nint) source + 100));
     *(byte *) ((nint) target + 104) = *(byte *) ((nint) source + 104);
     *(int *) ((nint) target + 108) = *(int *) ((nint) source + 108);
     *(double *) ((nint) target + 112) = *(double *) ((nint) source + 112);
     *(byte *) ((nint) target + 120) = *(byte *) ((nint) source + 120);
     *(byte *) ((nint) target + 121) = *(byte *) ((nint) source + 121);
-    coyu((CSGString*) ((nint) target + 124), (CSGString*) ((nint) source + 124));
+    AssignString((CSGString*) ((nint) target + 124), (CSGString*) ((nint) source + 124));
     *(double *) ((nint) target + 128) = *(double *) ((nint) source + 128);
     *(double *) ((nint) target + 136) = *(double *) ((nint) source + 136);
     *(double *) ((nint) target + 144) = *(double *) ((nint) source + 144);
     *(double *) ((nint) target + 152) = *(double *) ((nint) source + 152);
     *(double *) ((nint) target + 160) = *(double *) ((nint) source + 160);
     *(double *) ((nint) target + 168) = *(double *) ((nint) source + 168);
-    coyu((CSGString*) ((nint) target + 176), (CSGString*) ((nint) source + 176));
+    AssignString((CSGString*) ((nint) target + 176), (CSGString*) ((nint) source + 176));
     *(byte *) ((nint) target + 180) = *(byte *) ((nint) source + 180);
     cpti((aeo*) ((nint) target + 184), (aeo*) ((nint) source + 184));
     // The trailing aeo member at 184 uses cpti, the same helper that chtg, chtk and chts use for
@@ -179,8 +179,8 @@ internal partial class Module1
     celf((CBTransplit*) target, (CBTransplit*) source);
     *(int *) ((nint) target + 192) = *(int *) ((nint) source + 192);
     *(double *) ((nint) target + 200) = *(double *) ((nint) source + 200);
-    coyu((CSGString*) ((nint) target + 208), (CSGString*) ((nint) source + 208));
-    coyu((CSGString*) ((nint) target + 212), (CSGString*) ((nint) source + 212));
+    AssignString((CSGString*) ((nint) target + 208), (CSGString*) ((nint) source + 208));
+    AssignString((CSGString*) ((nint) target + 212), (CSGString*) ((nint) source + 212));
     *(byte *) ((nint) target + 216) = *(byte *) ((nint) source + 216);
     *(byte *) ((nint) target + 217) = *(byte *) ((nint) source + 217);
     cxaa((iwm*) ((nint) target + 220), (iwm*) ((nint) source + 220));
@@ -391,7 +391,7 @@ internal partial class Module1
   internal static unsafe CBVATReturnGroup* chtg(CBVATReturnGroup* target, CBVATReturnGroup* 
     source)
   {
-    coqu((CDObject*) target, (CDObject*) source);
+    AssignObject((CDObject*) target, (CDObject*) source);
     *(double *) ((nint) target + 32) = *(double *) ((nint) source + 32);
     *(int *) ((nint) target + 40) = *(int *) ((nint) source + 40);
     *(int *) ((nint) target + 44) = *(int *) ((nint) source + 44);
@@ -432,10 +432,10 @@ internal partial class Module1
   /// </summary>
   internal static unsafe CBVATReturnBox* chts(CBVATReturnBox* target, CBVATReturnBox* source)
   {
-    coqu((CDObject*) target, (CDObject*) source);
+    AssignObject((CDObject*) target, (CDObject*) source);
     cxsc((jic*) ((nint) target + 28), (jic*) ((nint) source + 28));
     *(int *) ((nint) target + 32) = *(int *) ((nint) source + 32);
-    coyu((CSGString*) ((nint) target + 36), (CSGString*) ((nint) source + 36));
+    AssignString((CSGString*) ((nint) target + 36), (CSGString*) ((nint) source + 36));
     *(double *) ((nint) target + 40) = *(double *) ((nint) source + 40);
     *(double *) ((nint) target + 48) = *(double *) ((nint) source + 48);
     *(double *) ((nint) target + 56) = *(double *) ((nint) source + 56);
@@ -545,27 +545,27 @@ internal partial class Module1
 
   /// <summary>
   /// Copies a nominal code starting at offset 4. Bytes 0–3 of the target are never written. Ten
-  /// string members use coyu, and the integers are copied directly.
+  /// string members use AssignString, and the integers are copied directly.
   /// </summary>
   internal static unsafe CNominalCode* ckdm(CNominalCode* target, CNominalCode* source)
   {
     *(int *) ((nint) target + 4) = *(int *) ((nint) source + 4);
     *(int *) ((nint) target + 8) = *(int *) ((nint) source + 8);
-    coyu((CSGString*) ((nint) target + 12), (CSGString*) ((nint) source + 12));
+    AssignString((CSGString*) ((nint) target + 12), (CSGString*) ((nint) source + 12));
     *(int *) ((nint) target + 16) = *(int *) ((nint) source + 16);
     *(int *) ((nint) target + 20) = *(int *) ((nint) source + 20);
-    coyu((CSGString*) ((nint) target + 24), (CSGString*) ((nint) source + 24));
-    coyu((CSGString*) ((nint) target + 28), (CSGString*) ((nint) source + 28));
-    coyu((CSGString*) ((nint) target + 32), (CSGString*) ((nint) source + 32));
-    coyu((CSGString*) ((nint) target + 36), (CSGString*) ((nint) source + 36));
-    coyu((CSGString*) ((nint) target + 40), (CSGString*) ((nint) source + 40));
-    coyu((CSGString*) ((nint) target + 44), (CSGString*) ((nint) source + 44));
-    coyu((CSGString*) ((nint) target + 48), (CSGString*) ((nint) source + 48));
-    coyu((CSGString*) ((nint) target + 52), (CSGString*) ((nint) source + 52));
-    coyu((CSGString*) ((nint) target + 56), (CSGString*) ((nint) source + 56));
+    AssignString((CSGString*) ((nint) target + 24), (CSGString*) ((nint) source + 24));
+    AssignString((CSGString*) ((nint) target + 28), (CSGString*) ((nint) source + 28));
+    AssignString((CSGString*) ((nint) target + 32), (CSGString*) ((nint) source + 32));
+    AssignString((CSGString*) ((nint) target + 36), (CSGString*) ((nint) source + 36));
+    AssignString((CSGString*) ((nint) target + 40), (CSGString*) ((nint) source + 40));
+    AssignString((CSGString*) ((nint) target + 44), (CSGString*) ((nint) source + 44));
+    AssignString((CSGString*) ((nint) target + 48), (CSGString*) ((nint) source + 48));
+    AssignString((CSGString*) ((nint) target + 52), (CSGString*) ((nint) source + 52));
+    AssignString((CSGString*) ((nint) target + 56), (CSGString*) ((nint) source + 56));
     *(int *) ((nint) target + 60) = *(int *) ((nint) source + 60);
     *(int *) ((nint) target + 64) = *(int *) ((nint) source + 64);
-    coyu((CSGString*) ((nint) target + 68), (CSGString*) ((nint) source + 68));
+    AssignString((CSGString*) ((nint) target + 68), (CSGString*) ((nint) source + 68));
     *(int *) ((nint) target + 72) = *(int *) ((nint) source + 72);
     return target;
   }
@@ -713,8 +713,8 @@ internal partial class Module1
   {
     cpgb((CRefCountObject*) target, (CRefCountObject*) source);
     *(ushort *) ((nint) target + 16) = *(ushort *) ((nint) source + 16);
-    coyu((CSGString*) ((nint) target + 20), (CSGString*) ((nint) source + 20));
-    coyu((CSGString*) ((nint) target + 24), (CSGString*) ((nint) source + 24));
+    AssignString((CSGString*) ((nint) target + 20), (CSGString*) ((nint) source + 20));
+    AssignString((CSGString*) ((nint) target + 24), (CSGString*) ((nint) source + 24));
     *(double *) ((nint) target + 32) = *(double *) ((nint) source + 32);
     *(double *) ((nint) target + 40) = *(double *) ((nint) source + 40);
     *(double *) ((nint) target + 48) = *(double *) ((nint) source + 48);
