@@ -148,7 +148,7 @@ internal partial class Module1
 	/// <summary>Appends the list's transactions to the archive file at archivePath.</summary>
 	internal static unsafe void citw(List<IntPtr> transactions, CSGString* archivePath)
 	{
-		using (var archive = new FileStream(Marshal.PtrToStringUTF8((IntPtr)cpew(archivePath)), FileMode.Append))
+		using (var archive = new FileStream(ArchivePath(archivePath), FileMode.Append))
 		{
 			WriteTransactions(archive, transactions);
 		}
@@ -160,7 +160,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void citx(List<IntPtr> transactions, CSGString* archivePath)
 	{
-		string path = Marshal.PtrToStringUTF8((IntPtr)cpew(archivePath));
+		string path = ArchivePath(archivePath);
 		byte[] archive = File.ReadAllBytes(path);
 		int count = BitConverter.ToInt32(archive, 0);
 		int size = sizeof(CBVATReturnTransaction);
@@ -175,6 +175,9 @@ internal partial class Module1
 
 	/// <summary>Hands the list's transactions to the temporary-file writer.</summary>
 	internal static unsafe void ciux(List<IntPtr> transactions, TempFileTransactionWriter* writer) => WriteTransactions((Stream)NativeHandles.Get(writer->stream), transactions);
+
+	/// <summary>The path's 8-bit text, decoded as AssignString stores it.</summary>
+	private static unsafe string ArchivePath(CSGString* archivePath) => System.Text.Encoding.Latin1.GetString(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)cpew(archivePath)));
 
 	/// <summary>Writes the number of transactions, then each transaction record.</summary>
 	private static unsafe void WriteTransactions(Stream stream, List<IntPtr> transactions)

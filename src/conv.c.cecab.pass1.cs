@@ -544,7 +544,7 @@ internal partial class Module1
   }
 
   /// <summary>
-  /// Copies a nominal code starting at offset 4. Bytes 0–3 of the target are never written. Ten
+  /// Copies a nominal code starting at offset 4. Bytes 0–3 of the target are never written. Eleven
   /// string members use AssignString, and the integers are copied directly.
   /// </summary>
   internal static unsafe CNominalCode* ckdm(CNominalCode* target, CNominalCode* source)
