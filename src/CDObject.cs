@@ -27,7 +27,7 @@ internal struct CSGString
 
 internal partial class Module1
 {
-	private static readonly byte[] emptyText = GC.AllocateArray<byte>(1, pinned: true);
+	private static readonly int emptyText = NativeHandles.AddText(default);
 
 	/// <summary>
 	/// Copies the CRefCountObject base and returns target. The reference count belongs to each
@@ -40,7 +40,7 @@ internal partial class Module1
 	}
 
 	/// <summary>The string's text as a zero-terminated 8-bit C string.</summary>
-	internal static unsafe sbyte* cpew(CSGString* s) => s->text == 0 ? (sbyte*)Marshal.UnsafeAddrOfPinnedArrayElement(emptyText, 0) : (sbyte*)NativeHandles.Text(s->text);
+	internal static unsafe sbyte* cpew(CSGString* s) => (sbyte*)NativeHandles.Text(s->text == 0 ? emptyText : s->text);
 
 	/// <summary>Rounds half away from zero to the given number of decimal places.</summary>
 	internal static double Round(double value, int places) => Math.Round(value, places, MidpointRounding.AwayFromZero);
