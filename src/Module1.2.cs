@@ -9,8 +9,8 @@ internal partial class Module1
     {
         bool _retValue;
 
-        // Case 91 is the only code below 256; all other listed codes fall between 256 and 387,
-        // with gaps.
+        // Case 91 is the only code below 256; all other listed codes fall between 256 and 386,
+        // with gaps. The list is the one aunb and aunc handle.
         switch (iType)
         {
             case 91:
@@ -18,6 +18,7 @@ internal partial class Module1
             case 257:
             case 258:
             case 259:
+            case 260:
             case 261:
             case 267:
             case 268:
@@ -32,6 +33,7 @@ internal partial class Module1
             case 344:
             case 362:
             case 363:
+            case 375:
             case 379:
             case 380:
             case 381:
@@ -40,7 +42,6 @@ internal partial class Module1
             case 384:
             case 385:
             case 386:
-            case 387:
                 _retValue = true;
                 break;
             // Any code not listed, including zero and negative values, is reported as not covered.

@@ -9,7 +9,7 @@ namespace Security.Tests
 	/// <summary>Jobs 2 to 6: access options, module checks, screen levels and hash checks.</summary>
 	public unsafe class AccessAndHashTests
 	{
-		// Screen codes that both aumz and auna list; aumz adds 260 and 375, auna adds 387.
+		// Screen codes with a level of their own; aumz and auna also list 260 and 375, which share one.
 		static readonly int[] Shared = { 91, 256, 257, 258, 259, 261, 267, 268, 285, 288, 306, 329, 334, 335, 338, 339, 344, 362, 363, 379, 380, 381, 382, 383, 384, 385, 386 };
 
 		static accessoptionsmap* Map(CBAccess* a) => &((CDPersistentAccess*)a)->options;
@@ -45,10 +45,12 @@ namespace Security.Tests
 		[Fact]
 		public void Job4_ListedScreenCodes()
 		{
+			var a = New<CBAccess>();
 			for (int code = -2; code <= 400; code++)
 			{
-				Assert.Equal(Shared.Contains(code) || code == 260 || code == 375, Module1.aumz(code));
-				Assert.Equal(Shared.Contains(code) || code == 387, Module1.auna(code));
+				// A listed code is one whose level can be read and written.
+				bool listed = Shared.Contains(code) || code == 260 || code == 375;
+				Assert.Equal((listed, listed, listed, listed), (Module1.aumz(code), Module1.auna(code), Module1.aunb(a, code) != -1, Module1.aunc(a, code, 0)));
 			}
 		}
 
