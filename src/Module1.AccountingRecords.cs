@@ -515,30 +515,30 @@ internal partial class Module1
 
   /// <summary>
   /// Lowercases a multibyte string in place with _mbslwr_s, limited to _SizeInChars, and reports
-  /// failure codes through aueg.
+  /// failure codes through AtlThrow.
   /// </summary>
   internal static unsafe void cjqe(byte* _Str, uint _SizeInChars)
   {
-    // Return codes 0 and 80 return quietly. Code 12 makes three aueg calls, codes 22 and 34 make
+    // Return codes 0 and 80 return quietly. Code 12 makes three AtlThrow calls, codes 22 and 34 make
     // two, and any other code makes one. Every reporting path ends with the same value, and later
-    // calls run only if aueg returns.
+    // calls run only if AtlThrow returns.
     switch (_mbslwr_s((byte*) _Str, _SizeInChars))
     {
       case 0:
       case 80:
         return;
       case 12:
-        aueg(-2147024882);
-        aueg(-2147024809);
-        aueg(-2147467259);
+        AtlThrow(-2147024882);
+        AtlThrow(-2147024809);
+        AtlThrow(-2147467259);
         return;
       case 22:
       case 34:
-        aueg(-2147024809);
-        aueg(-2147467259);
+        AtlThrow(-2147024809);
+        AtlThrow(-2147467259);
         return;
       default:
-        aueg(-2147467259);
+        AtlThrow(-2147467259);
         return;
     }
   }
@@ -649,7 +649,7 @@ internal partial class Module1
   /// <summary>
   /// Moves date forward one day at a time until its day of month is set in days_of_month and its
   /// weekday is set in days_of_week. It returns that day of month and leaves date on it.
-  /// marked_fields is passed to cnbm after each step.
+  /// marked_fields is passed to reset_all_fields after each step.
   /// </summary>
   internal static unsafe uint cnen(tm* date, std.kms* days_of_month, uint day_of_month, std.kmp* days_of_week, uint day_of_week, std.kmp* marked_fields)
   {
@@ -686,14 +686,14 @@ internal partial class Module1
       {
         return day_of_month;
       }
-      // The advance goes through cnbj on the date itself, so the new day and weekday must be read
+      // The advance goes through add_to_field on the date itself, so the new day and weekday must be read
       // back from it.
-      cnbj(date, cron.detail.cron_field.day_of_month, 1);
+      add_to_field(date, cron.detail.cron_field.day_of_month, 1);
       // Offsets 12 and 24 are tm_mday and tm_wday in the standard tm layout. tm_wday counts from
       // 0.
       day_of_month = (uint)(*(int *) ((nint) date + 12));
       day_of_week = (uint)(*(int *) ((nint) date + 24));
-      cnbm(date, marked_fields);
+      reset_all_fields(date, marked_fields);
       // The range test is repeated because the day read back after advancing is checked the same
       // way as the starting day.
       if ((dayIndex = day_of_month - 1u) >= 31u)

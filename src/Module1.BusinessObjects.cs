@@ -233,10 +233,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Sifts a hole at _Hole down a heap of _Bottom ushorts, then calls bjff to place _Val. bjff
+	/// Sifts a hole at _Hole down a heap of _Bottom ushorts, then calls _Push_heap_by_index to place _Val. _Push_heap_by_index
 	/// also receives the starting index as the upper limit. While the hole is above lastParent, the
 	/// larger of the two children moves up into it. The choice uses the built-in &lt; operator, and
-	/// _Pred only reaches bjff.
+	/// _Pred only reaches _Push_heap_by_index.
 	/// </summary>
 	internal unsafe static void bjec(ushort* _First, int _Hole, int _Bottom, ushort* _Val, fnh _Pred)
 	{
@@ -269,7 +269,7 @@ internal partial class Module1
 			_First[_Hole] = _First[_Bottom - 1];
 			_Hole = _Bottom - 1;
 		}
-		bjff(_First, _Hole, top, _Val, _Pred);
+		_Push_heap_by_index(_First, _Hole, top, _Val, _Pred);
 	}
 
 	/// <summary>
@@ -302,7 +302,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same sift-down as bjec, but on a uint array, with the final placement done by brsj.
+	/// Same sift-down as bjec, but on a uint array, with the final placement done by _Push_heap_by_index.
 	/// </summary>
 	internal unsafe static void brry(uint* _First, int _Hole, int _Bottom, uint* _Val, fnh _Pred)
 	{
@@ -328,7 +328,7 @@ internal partial class Module1
 			_First[_Hole] = _First[_Bottom - 1];
 			_Hole = _Bottom - 1;
 		}
-		brsj(_First, _Hole, top, _Val, _Pred);
+		_Push_heap_by_index(_First, _Hole, top, _Val, _Pred);
 	}
 
 	/// <summary>

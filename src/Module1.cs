@@ -4,7 +4,7 @@
  * to one routine per accounts module, compares five stored access values against fixed byte
  * positions of a hash buffer, and classifies control type codes. The copy and lowercase wrappers
  * and aueh share one mapping: 0 and 80 count as success, 12 goes to one error code, 22 and 34
- * share a second, and any other code gets a third, each passed to aueg.
+ * share a second, and any other code gets a third, each passed to AtlThrow.
  */
 using System;
 using System.Runtime.InteropServices; 
@@ -21,21 +21,21 @@ internal unsafe partial class Module1
    internal static unsafe void audg(void** pDest, void** pSrc, UInt32 nElements)
    {
       var nBytes = nElements * 4u;
-      var err = audu(pDest, nBytes, pSrc, nBytes);
+      var err = memcpy_s(pDest, nBytes, pSrc, nBytes);
       switch (err)
       {
          case 0:
          case 80:
             return;
          case 12:
-            aueg(-2147024882);
+            AtlThrow(-2147024882);
             break;
          case 22:
          case 34:
-            aueg(-2147024809);
+            AtlThrow(-2147024809);
             break;
          default:
-            aueg(-2147467259);
+            AtlThrow(-2147467259);
             break;
       }
    }
@@ -47,21 +47,21 @@ internal unsafe partial class Module1
    internal static unsafe void audh(INSTRUCTION* pDest, INSTRUCTION* pSrc, UInt32 nElements)
    {
       var nBytes = nElements * 8u;
-      var err = audu(pDest, nBytes, pSrc, nBytes);
+      var err = memcpy_s(pDest, nBytes, pSrc, nBytes);
       switch (err)
       {
          case 0:
          case 80:
             return;
          case 12:
-            aueg(-2147024882);
+            AtlThrow(-2147024882);
             break;
          case 22:
          case 34:
-            aueg(-2147024809);
+            AtlThrow(-2147024809);
             break;
          default:
-            aueg(-2147467259);
+            AtlThrow(-2147467259);
             break;
       }
    }
@@ -72,52 +72,52 @@ internal unsafe partial class Module1
    /// </summary>
    internal static unsafe void audv(void* _S1, UInt32 _S1max, void* _S2, UInt32 _N)
    {
-      var err = audu(_S1, _S1max, _S2, _N);
+      var err = memcpy_s(_S1, _S1max, _S2, _N);
       switch (err)
       {
          case 0:
          case 80:
             return;
          case 12:
-            aueg(-2147024882);
+            AtlThrow(-2147024882);
             break;
          case 22:
          case 34:
-            aueg(-2147024809);
+            AtlThrow(-2147024809);
             break;
          default:
-            aueg(-2147467259);
+            AtlThrow(-2147467259);
             break;
       }
    }
 
    /// <summary>
-   /// Uses the same error mapping as audv, but the work is done by auea instead of audu.
+   /// Uses the same error mapping as audv, but the work is done by memmove_s instead of memcpy_s.
    /// </summary>
    internal static unsafe void aueb(void* _S1, UInt32 _S1max, void* _S2, UInt32 _N)
    {
-      var err = auea(_S1, _S1max, _S2, _N);
+      var err = memmove_s(_S1, _S1max, _S2, _N);
       switch (err)
       {
          case 0:
          case 80:
             return;
          case 12:
-            aueg(-2147024882);
+            AtlThrow(-2147024882);
             break;
          case 22:
          case 34:
-            aueg(-2147024809);
+            AtlThrow(-2147024809);
             break;
          default:
-            aueg(-2147467259);
+            AtlThrow(-2147467259);
             break;
       }
    }
 
    /// <summary>
    /// Maps an error code the caller already has. Codes 0, 80, 12, 22 and 34 are returned unchanged,
-   /// with aueg called first for the last three. Any other code is passed to aueg, and the method
+   /// with AtlThrow called first for the last three. Any other code is passed to AtlThrow, and the method
    /// then returns 0 instead of that code.
    /// </summary>
    internal static int aueh(int nError)
@@ -128,14 +128,14 @@ internal unsafe partial class Module1
          case 80:
             break;
          case 12:
-            aueg(-2147024882);
+            AtlThrow(-2147024882);
             break;
          case 22:
          case 34:
-            aueg(-2147024809);
+            AtlThrow(-2147024809);
             break;
          default:
-            aueg(-2147467259);
+            AtlThrow(-2147467259);
             return 0;
       }
 
@@ -155,14 +155,14 @@ internal unsafe partial class Module1
          case 80:
             return;
          case 12:
-            aueg(-2147024882);
+            AtlThrow(-2147024882);
             break;
          case 22:
          case 34:
-            aueg(-2147024809);
+            AtlThrow(-2147024809);
             break;
          default:
-            aueg(-2147467259);
+            AtlThrow(-2147467259);
             break;
       }
    }

@@ -1,7 +1,6 @@
 /*
- * Stands in for outside code: the C runtime's checked memory and string routines (memcpy_s as
- * audu, memmove_s as auea, _strlwr_s, _mbslwr_s), ATL's "throw this HRESULT" helper (aueg) and
- * ATL's 8-byte thunk INSTRUCTION record. The routines return the C runtime's errno values:
+ * Stands in for outside code: the C runtime's checked memory and string routines (memcpy_s,
+ * memmove_s, _strlwr_s, _mbslwr_s), ATL's "throw this HRESULT" helper (AtlThrow) and ATL's 8-byte thunk INSTRUCTION record. The routines return the C runtime's errno values:
  * 0 for success, 22 (EINVAL) for a null pointer or an unterminated string, 34 (ERANGE) for a
  * count larger than the destination.
  */
@@ -23,7 +22,7 @@ internal unsafe partial class Module1
 	/// memcpy_s: copies count bytes from src to dest, which holds destSize bytes. A count of 0
 	/// succeeds; a null dest gives 22; a null src (22) or a count above destSize (34) clears dest.
 	/// </summary>
-	internal static int audu(void* dest, uint destSize, void* src, uint count)
+	internal static int memcpy_s(void* dest, uint destSize, void* src, uint count)
 	{
 		if (count == 0)
 			return 0;
@@ -38,8 +37,8 @@ internal unsafe partial class Module1
 		return 0;
 	}
 
-	/// <summary>memmove_s: the same checks as audu; the copy already allows overlapping regions.</summary>
-	internal static int auea(void* dest, uint destSize, void* src, uint count) => audu(dest, destSize, src, count);
+	/// <summary>memmove_s: the same checks as memcpy_s; the copy already allows overlapping regions.</summary>
+	internal static int memmove_s(void* dest, uint destSize, void* src, uint count) => memcpy_s(dest, destSize, src, count);
 
 	/// <summary>_strlwr_s: the single-byte form of _mbslwr_s.</summary>
 	internal static int _strlwr_s(sbyte* str, uint sizeInChars) => _mbslwr_s((byte*)str, sizeInChars);
@@ -64,5 +63,5 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Throws an exception carrying the HRESULT; never returns.</summary>
-	internal static void aueg(int hr) => throw new COMException(null, hr);
+	internal static void AtlThrow(int hr) => throw new COMException(null, hr);
 }

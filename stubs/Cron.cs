@@ -2,7 +2,7 @@
  * Stands in for outside code: the C runtime's broken-down time (tm), the C++ standard library's
  * bit sets of 31 and 7 positions (std.kms, std.kmp: bit N is position N) with its out-of-range
  * error (cndh, cnfb), and a cron schedule library's field list (cron.detail.cron_field), its
- * add-to-a-field (cnbj) and its reset of the time-of-day fields (cnbm).
+ * add_to_field and its reset of the time-of-day fields (reset_all_fields).
  */
 using System;
 using System.Runtime.InteropServices;
@@ -60,7 +60,7 @@ internal unsafe partial class Module1
 	/// Adds value to one field of date (a day of the week counts as a day), then normalises the
 	/// whole date: overflow carries into the larger fields, and weekday and day of year are reset.
 	/// </summary>
-	internal static void cnbj(tm* date, cron_field field, int value)
+	internal static void add_to_field(tm* date, cron_field field, int value)
 	{
 		switch (field)
 		{
@@ -86,7 +86,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>Sets to 0 each of second, minute and hour of day that marked_fields marks.</summary>
-	internal static void cnbm(tm* date, std.kmp* marked_fields)
+	internal static void reset_all_fields(tm* date, std.kmp* marked_fields)
 	{
 		if ((marked_fields->bits >> (int)cron_field.second & 1) != 0)
 			date->tm_sec = 0;

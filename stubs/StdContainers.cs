@@ -1,8 +1,9 @@
 /*
  * Stands in for outside code: C++ standard library containers whose element type the code never
  * shows, as plain blocks of their 32-bit size, each with the copy helper the copiers call (it
- * copies the whole block and returns the target); and the library's heap push (bjff, brsj) with
- * the ordering predicate fnh (a &lt; b) that the sift-downs bjec and brry hand it.
+ * copies the whole block and returns the target); and the library's heap push
+ * (_Push_heap_by_index) with the ordering predicate fnh (a &lt; b) that the sift-downs bjec and
+ * brry hand it.
  */
 using System;
 using System.Runtime.InteropServices;
@@ -33,15 +34,13 @@ internal unsafe partial class Module1
 	internal static std.jid* chyl(std.jid* target, std.jid* source) { *target = *source; return target; }
 	internal static std.jha* chyp(std.jha* target, std.jha* source) { *target = *source; return target; }
 
-	internal static void bjff(ushort* first, int hole, int top, ushort* val, fnh pred) => PushHeap(first, hole, top, *val);
-	internal static void brsj(uint* first, int hole, int top, uint* val, fnh pred) => PushHeap(first, hole, top, *val);
-
 	/// <summary>
-	/// Moves value up from hole towards top: while hole is below top and its parent is less than
-	/// value, the parent moves down into the hole. value is then stored at the final hole.
+	/// Moves *val up from hole towards top: while hole is below top and its parent is less than
+	/// the value, the parent moves down into the hole. The value is then stored at the final hole.
 	/// </summary>
-	private static void PushHeap<T>(T* first, int hole, int top, T value) where T : unmanaged, IComparable<T>
+	internal static void _Push_heap_by_index<T>(T* first, int hole, int top, T* val, fnh pred) where T : unmanaged, IComparable<T>
 	{
+		T value = *val;
 		for (int parent = (hole - 1) / 2; hole > top && first[parent].CompareTo(value) < 0; parent = (hole - 1) / 2)
 		{
 			first[hole] = first[parent];
