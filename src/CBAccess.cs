@@ -110,7 +110,7 @@ internal struct CBAccess
 
 internal partial class Module1
 {
-	internal static unsafe accessoptionsmap* cpeg(CDPersistentAccess* access) => &access->options;
+	internal static unsafe accessoptionsmap* GetAccessOptionsMap(CDPersistentAccess* access) => &access->options;
 
 	internal static unsafe GraphSettings* cpbt(accessoptionsmap* map) => &map->cpbt;
 	internal static unsafe GraphSettings* cpbp(accessoptionsmap* map) => &map->cpbp;
@@ -130,18 +130,18 @@ internal partial class Module1
 	internal static unsafe void cpbf(accessoptionsmap* map, sbyte value) => map->cpbf = value;
 
 	// One module's options: an option answers true when its bit is set in the module's options.
-	internal static unsafe bool aulg(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->salesOptions & option) != 0;
-	internal static unsafe bool aulh(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->itemCostingsOptions & option) != 0;
-	internal static unsafe bool auli(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->customerCenterOptions & option) != 0;
-	internal static unsafe bool aulj(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->supplierCenterOptions & option) != 0;
-	internal static unsafe bool aulk(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->projectSummariesOptions & option) != 0;
-	internal static unsafe bool aull(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->itemPricingDiscountsOptions & option) != 0;
-	internal static unsafe bool aulm(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->customerItemDetailsOptions & option) != 0;
-	internal static unsafe bool auln(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->supplierItemDetailsOptions & option) != 0;
-	internal static unsafe bool aulo(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->administrationOptions & option) != 0;
-	internal static unsafe bool aulp(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->purchasesOptions & option) != 0;
-	internal static unsafe bool aulq(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->stockAdjustmentsOptions & option) != 0;
-	internal static unsafe bool aulr(CBAccess* a, uint option) => (cpeg((CDPersistentAccess*)a)->stockJournalsOptions & option) != 0;
+	internal static unsafe bool aulg(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->salesOptions & option) != 0;
+	internal static unsafe bool aulh(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->itemCostingsOptions & option) != 0;
+	internal static unsafe bool auli(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->customerCenterOptions & option) != 0;
+	internal static unsafe bool aulj(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->supplierCenterOptions & option) != 0;
+	internal static unsafe bool aulk(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->projectSummariesOptions & option) != 0;
+	internal static unsafe bool aull(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->itemPricingDiscountsOptions & option) != 0;
+	internal static unsafe bool aulm(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->customerItemDetailsOptions & option) != 0;
+	internal static unsafe bool auln(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->supplierItemDetailsOptions & option) != 0;
+	internal static unsafe bool aulo(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->administrationOptions & option) != 0;
+	internal static unsafe bool aulp(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->purchasesOptions & option) != 0;
+	internal static unsafe bool aulq(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->stockAdjustmentsOptions & option) != 0;
+	internal static unsafe bool aulr(CBAccess* a, uint option) => (GetAccessOptionsMap((CDPersistentAccess*)a)->stockJournalsOptions & option) != 0;
 
 	// The stored access level of each screen code; 260 and 375 share one.
 	internal static unsafe int coxi(accessoptionsmap* map) => map->level91;

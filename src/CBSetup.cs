@@ -174,7 +174,7 @@ internal partial class Module1
 	internal static unsafe void cbgk(CBSetup* setup) => ((CDPersistentSetup*)setup)->editing = 1;
 	internal static unsafe void cbgj(CBSetup* setup) => ((CDPersistentSetup*)setup)->editing = 0;
 
-	internal static unsafe SetupOptions* cvwk(CDPersistentSetup* setup) => &setup->options;
+	internal static unsafe SetupOptions* GetSetupOptions(CDPersistentSetup* setup) => &setup->options;
 	internal static unsafe void cvwl(SetupOptions* options, sbyte value) => options->cvwl = value;
 	internal static unsafe void cvwj(SetupOptions* options, sbyte value) => options->cvwj = value;
 	internal static unsafe void cvwi(SetupOptions* options, sbyte value) => options->cvwi = value;
@@ -191,36 +191,36 @@ internal partial class Module1
 	internal static unsafe void cvvx(SetupOptions* options, sbyte value) => options->cvvx = value;
 	internal static unsafe void cvvw(SetupOptions* options, sbyte value) => options->cvvw = value;
 
-	internal static unsafe SetupDates* cvqy(CDPersistentSetup* setup) => &setup->dates;
+	internal static unsafe SetupDates* GetSetupDates(CDPersistentSetup* setup) => &setup->dates;
 	internal static unsafe void cvqq(SetupDates* dates, double date) => dates->cvqq = date;
 	internal static unsafe void cvqp(SetupDates* dates, double date) => dates->cvqp = date;
 	internal static unsafe void cvqo(SetupDates* dates, double date) => dates->cvqo = date;
 	internal static unsafe void cvqn(SetupDates* dates, double date) => dates->cvqn = date;
 	internal static unsafe void cvqm(SetupDates* dates, double date) => dates->cvqm = date;
 	internal static unsafe void cvql(SetupDates* dates, double date) => dates->cvql = date;
-	internal static unsafe double cvqk(SetupDates* dates) => dates->settlementsCreated;
-	internal static unsafe void cvqj(SetupDates* dates, double date) => dates->settlementsCreated = date;
+	internal static unsafe double GetSettlementsCreatedDate(SetupDates* dates) => dates->settlementsCreated;
+	internal static unsafe void SetSettlementsCreatedDate(SetupDates* dates, double date) => dates->settlementsCreated = date;
 
-	internal static unsafe SalesSetup* cvzu(CDPersistentSetup* setup) => &setup->sales;
-	internal static unsafe void cvzm(SalesSetup* sales, sbyte currency) => sales->baseCurrency = currency;
+	internal static unsafe SalesSetup* GetSalesSetup(CDPersistentSetup* setup) => &setup->sales;
+	internal static unsafe void SetBaseCurrency(SalesSetup* sales, sbyte currency) => sales->baseCurrency = currency;
 	internal static unsafe CurrencySetup* cvzc(CDPersistentSetup* setup) => &setup->currency;
-	internal static unsafe void cvyx(CurrencySetup* currency, sbyte value) => currency->baseCurrency = value;
-	internal static unsafe CompanySetup* cqmi(CDPersistentSetup* setup) => &setup->company;
-	internal static unsafe void cvxu(CompanySetup* company, sbyte* name) => AssignString(&company->name, name);
-	internal static unsafe void cxdw(CDPersistentSetup* setup, short currency) => setup->baseCurrency = currency;
+	internal static unsafe void SetBaseCurrency(CurrencySetup* currency, sbyte value) => currency->baseCurrency = value;
+	internal static unsafe CompanySetup* GetCompanySetup(CDPersistentSetup* setup) => &setup->company;
+	internal static unsafe void SetCompanyName(CompanySetup* company, sbyte* name) => AssignString(&company->name, name);
+	internal static unsafe void SetBaseCurrency(CDPersistentSetup* setup, short currency) => setup->baseCurrency = currency;
 	internal static unsafe void cxdv(CDPersistentSetup* setup, sbyte value) => setup->cxdv = value;
 	internal static unsafe void cxdu(CDPersistentSetup* setup, sbyte value) => setup->cxdu = value;
 	internal static unsafe void cxdt(CDPersistentSetup* setup, sbyte value) => setup->cxdt = value;
-	internal static unsafe void cvte(CDPersistentSetup* setup, sbyte* countryCode) => AssignString(&setup->countryCode, countryCode);
-	internal static unsafe void cvul(CDPersistentSetup* setup, eVATScheme.eVATScheme scheme) => setup->vatScheme = scheme;
+	internal static unsafe void SetCountryCode(CDPersistentSetup* setup, sbyte* countryCode) => AssignString(&setup->countryCode, countryCode);
+	internal static unsafe void SetVatScheme(CDPersistentSetup* setup, eVATScheme.eVATScheme scheme) => setup->vatScheme = scheme;
 	internal static unsafe void cvrx(CDPersistentSetup* setup, sbyte value) => setup->cvrx = value;
-	internal static unsafe void cxds(CDPersistentSetup* setup, sbyte month) => setup->yearEndMonth = month;
-	internal static unsafe void cvvb(CDPersistentSetup* setup, short year) => setup->financialYear = year;
+	internal static unsafe void SetYearEndMonth(CDPersistentSetup* setup, sbyte month) => setup->yearEndMonth = month;
+	internal static unsafe void SetFinancialYear(CDPersistentSetup* setup, short year) => setup->financialYear = year;
 	internal static unsafe void cxdr(CDPersistentSetup* setup, sbyte value) => setup->cxdr = value;
-	internal static unsafe void cvss(CDPersistentSetup* setup, eBusinessType.eBusinessType type) => setup->businessType = type;
+	internal static unsafe void SetBusinessType(CDPersistentSetup* setup, eBusinessType.eBusinessType type) => setup->businessType = type;
 
-	internal static unsafe eSLPRCM ctvb(CDPersistentPrice* price) => price->method;
-	internal static unsafe double ctux(CDPersistentPrice* price) => price->value;
+	internal static unsafe eSLPRCM GetPricingMethod(CDPersistentPrice* price) => price->method;
+	internal static unsafe double GetPriceValue(CDPersistentPrice* price) => price->value;
 
 	internal static unsafe void cuhh(CDPersistentProjectRecord* record, int value) => record->cuhh = value;
 	internal static unsafe void cucy(CDPersistentProjectRecord* record, int value) => record->cucy = value;

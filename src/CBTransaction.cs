@@ -69,15 +69,15 @@ internal struct CBTransplit
 
 internal partial class Module1
 {
-	internal static unsafe eTransaction.eTransaction cplr(CDPersistentTranhead* header) => header->type;
-	internal static unsafe void cqvh(CDPersistentTranhead* header, eTransaction.eTransaction type) => header->type = type;
+	internal static unsafe eTransaction.eTransaction GetTransactionType(CDPersistentTranhead* header) => header->type;
+	internal static unsafe void SetTransactionType(CDPersistentTranhead* header, eTransaction.eTransaction type) => header->type = type;
 	internal static unsafe double cvnb(CDPersistentTranhead* header) => header->cvnb;
 	internal static unsafe void cwtf(CDPersistentTranhead* header, double value) => header->cvnb = value;
 	internal static unsafe double cplh(CDPersistentTranhead* header) => header->cplh;
 	internal static unsafe void cwte(CDPersistentTranhead* header, double value) => header->cplh = value;
 	internal static unsafe double cplj(CDPersistentTranhead* header) => header->cplj;
 	internal static unsafe double cpli(CDPersistentTranhead* header) => header->cpli;
-	internal static unsafe void cwsd(CDPersistentTranhead* header, int paidInFull) => header->paidInFull = paidInFull;
+	internal static unsafe void SetPaidInFull(CDPersistentTranhead* header, int paidInFull) => header->paidInFull = paidInFull;
 	internal static unsafe int cwpf(CDPersistentTranhead* header) => header->cwpf;
 	internal static unsafe int cpll(CDPersistentTranhead* header) => header->cpll;
 	internal static unsafe int cwqu(CDPersistentTranhead* header) => header->cwqu;
@@ -85,15 +85,15 @@ internal partial class Module1
 	/// <summary>The header's own stored flag.</summary>
 	internal static unsafe bool cdni(CBTranhead* header) => ((CDPersistentTranhead*)header)->cdni != 0;
 
-	internal static unsafe eTransaction.eTransaction crlt(CDPersistentTransplit* split) => split->type;
-	internal static unsafe void cqsr(CDPersistentTransplit* split, eTransaction.eTransaction type) => split->type = type;
+	internal static unsafe eTransaction.eTransaction GetTransactionType(CDPersistentTransplit* split) => split->type;
+	internal static unsafe void SetTransactionType(CDPersistentTransplit* split, eTransaction.eTransaction type) => split->type = type;
 	internal static unsafe double cwsu(CDPersistentTransplit* split) => split->cwsu;
 	internal static unsafe void cqsp(CDPersistentTransplit* split, double value) => split->cwsu = value;
 	internal static unsafe double cwsr(CDPersistentTransplit* split) => split->cwsr;
 	internal static unsafe void cwml(CDPersistentTransplit* split, double value) => split->cwsr = value;
 	internal static unsafe double cwst(CDPersistentTransplit* split) => split->cwst;
 	internal static unsafe double cwss(CDPersistentTransplit* split) => split->cwss;
-	internal static unsafe void cwmk(CDPersistentTransplit* split, int paidInFull) => split->paidInFull = paidInFull;
+	internal static unsafe void SetPaidInFull(CDPersistentTransplit* split, int paidInFull) => split->paidInFull = paidInFull;
 	internal static unsafe double cquc(CDPersistentTransplit* split) => split->cquc;
 	internal static unsafe double cqub(CDPersistentTransplit* split) => split->cqub;
 	internal static unsafe int cwvx(CDPersistentTransplit* split) => split->cwvx;
@@ -106,7 +106,7 @@ internal partial class Module1
 	internal static unsafe bool cenv(CBTransplit* split) => ((CDPersistentTransplit*)split)->cenv != 0;
 
 	/// <summary>Copies a whole split, its CDObject base first, and returns target.</summary>
-	internal static unsafe CBTransplit* celf(CBTransplit* target, CBTransplit* source)
+	internal static unsafe CBTransplit* AssignTransplit(CBTransplit* target, CBTransplit* source)
 	{
 		AssignObject((CDObject*)target, (CDObject*)source);
 		Buffer.MemoryCopy((byte*)source + 28, (byte*)target + 28, 164, 164);

@@ -33,14 +33,14 @@ internal partial class Module1
 	/// Copies the CRefCountObject base and returns target. The reference count belongs to each
 	/// object, so only the members after it are copied.
 	/// </summary>
-	internal static unsafe CRefCountObject* cpgb(CRefCountObject* target, CRefCountObject* source)
+	internal static unsafe CRefCountObject* AssignRefCountObject(CRefCountObject* target, CRefCountObject* source)
 	{
 		Buffer.MemoryCopy((byte*)source + 8, (byte*)target + 8, 8, 8);
 		return target;
 	}
 
 	/// <summary>The string's text as a zero-terminated 8-bit C string.</summary>
-	internal static unsafe sbyte* cpew(CSGString* s) => (sbyte*)NativeHandles.Text(s->text == 0 ? emptyText : s->text);
+	internal static unsafe sbyte* GetText(CSGString* s) => (sbyte*)NativeHandles.Text(s->text == 0 ? emptyText : s->text);
 
 	/// <summary>Rounds half away from zero to the given number of decimal places.</summary>
 	internal static double Round(double value, int places) => Math.Round(value, places, MidpointRounding.AwayFromZero);

@@ -131,7 +131,7 @@ internal partial class Module1
 	internal static unsafe double cnoa(fju* pPaymentAllocation, bool bShortFall, aqe* pInvoice, aqe* pCredit, double* dfVatableRevaluationTax, double* dfVatableRevaluationNet, double dfNetValueDiscount) => pPaymentAllocation->revaluation;
 
 	/// <summary>Copies the tax base, its CDObject part first, and returns target.</summary>
-	internal static unsafe CBTax* ccwt(CBTax* target, CBTax* source)
+	internal static unsafe CBTax* AssignTax(CBTax* target, CBTax* source)
 	{
 		AssignObject((CDObject*)target, (CDObject*)source);
 		Buffer.MemoryCopy((byte*)source + 28, (byte*)target + 28, 108, 108);
@@ -177,7 +177,7 @@ internal partial class Module1
 	internal static unsafe void ciux(List<IntPtr> transactions, TempFileTransactionWriter* writer) => WriteTransactions((Stream)NativeHandles.Get(writer->stream), transactions);
 
 	/// <summary>The path's 8-bit text, decoded as AssignString stores it.</summary>
-	private static unsafe string ArchivePath(CSGString* archivePath) => System.Text.Encoding.Latin1.GetString(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)cpew(archivePath)));
+	private static unsafe string ArchivePath(CSGString* archivePath) => System.Text.Encoding.Latin1.GetString(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)GetText(archivePath)));
 
 	/// <summary>Writes the number of transactions, then each transaction record.</summary>
 	private static unsafe void WriteTransactions(Stream stream, List<IntPtr> transactions)

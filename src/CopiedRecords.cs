@@ -147,5 +147,5 @@ internal partial class Module1
 	internal static unsafe void cxrz(jib* target, jib* source) => *target = *source;
 	internal static unsafe void cykz(jey* target, jey* source) => *target = *source;
 	internal static unsafe void cykx(jev* target, jev* source) => *target = *source;
-	internal static unsafe void cpga(CDContext* target, CDContext* source) => target->data = source->data;
+	internal static unsafe void AssignContext(CDContext* target, CDContext* source) => target->data = source->data;
 }

@@ -1,7 +1,7 @@
 /*
  * Reads and writes single access options held in an accessoptionsmap, choosing the field by a
  * numeric option code. Both methods take a CBAccess pointer, reinterpret it as CDPersistentAccess,
- * and pass it to cpeg to reach the options map. aund reads the chosen option and returns it as an
+ * and pass it to GetAccessOptionsMap to reach the options map. aund reads the chosen option and returns it as an
  * int, or -1 for an unknown code. aune writes a byte value to the chosen option and returns true,
  * or false with nothing written for an unknown code. Both switches accept the same set of codes,
  * so a code added to one needs a matching case in the other.
@@ -21,9 +21,9 @@ internal partial class Module1 {
         // The CBAccess pointer is reinterpreted as CDPersistentAccess without any check, so the
         // caller must pass memory that really holds that layout.
         access = (CDPersistentAccess*)a;
-        // The pointer returned by cpeg is cast to accessoptionsmap*, and every helper below reads
+        // The pointer returned by GetAccessOptionsMap is cast to accessoptionsmap*, and every helper below reads
         // from or writes to that map.
-        accessoptionsmapPtr = (accessoptionsmap*)cpeg(access);
+        accessoptionsmapPtr = (accessoptionsmap*)GetAccessOptionsMap(access);
         // Codes are not contiguous: 91, then runs from 256 to 386 with gaps; any value not listed,
         // such as 262 or 0, falls through to the final return.
         switch (iType) {
@@ -133,7 +133,7 @@ internal partial class Module1 {
         getDatasetItem = true;
         CDPersistentAccess* access = (CDPersistentAccess*)a;
         accessoptionsmap* accessoptionsmapPtr;
-        accessoptionsmapPtr = (accessoptionsmap*)cpeg(access);
+        accessoptionsmapPtr = (accessoptionsmap*)GetAccessOptionsMap(access);
         // The case list mirrors aund exactly, but each code calls a separate write helper whose
         // name differs from its read partner, so both switches must be kept in step by hand.
         switch (iType) {

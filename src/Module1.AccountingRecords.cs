@@ -21,11 +21,11 @@ internal partial class Module1
   [return: MarshalAs(UnmanagedType.U1)]
   internal static unsafe bool cepd(CBTransplit* transplit, eControlAccountEnum.eControlAccountEnum* controlAccount, double* controlValue)
   {
-    // The switch value is crlt minus 1. Types 1 and 24 give a positive Debtors amount, types 2 to
+    // The switch value is the line's type minus 1. Types 1 and 24 give a positive Debtors amount, types 2 to
     // 5 a negative Debtors amount, types 6 and 25 a negative Creditors amount, and types 7 to 10 a
     // positive Creditors amount. For example, cquc 100.004 and cqub 20 round to 120.00, so type 3
     // yields Debtors and -120.00. The sign is applied after rounding.
-    switch ((int) crlt((CDPersistentTransplit*) transplit) - 1)
+    switch ((int) GetTransactionType((CDPersistentTransplit*) transplit) - 1)
     {
       case 0:
       case 23:
@@ -171,12 +171,12 @@ internal partial class Module1
   }
 
   /// <summary>
-  /// Copies a VAT return transaction. celf first copies the whole CBTransplit base, so the derived
+  /// Copies a VAT return transaction. AssignTransplit first copies the whole CBTransplit base, so the derived
   /// members begin at offset 192, with a double at 200 and two strings at 208 and 212.
   /// </summary>
   internal static unsafe CBVATReturnTransaction* cfbw(CBVATReturnTransaction* target, CBVATReturnTransaction* source)
   {
-    celf((CBTransplit*) target, (CBTransplit*) source);
+    AssignTransplit((CBTransplit*) target, (CBTransplit*) source);
     *(int *) ((nint) target + 192) = *(int *) ((nint) source + 192);
     *(double *) ((nint) target + 200) = *(double *) ((nint) source + 200);
     AssignString((CSGString*) ((nint) target + 208), (CSGString*) ((nint) source + 208));
@@ -266,13 +266,13 @@ internal partial class Module1
     // cbgk and cbgj bracket the currency, flag and name writes. The VAT scheme, year-end,
     // financial year and business type are written after cbgj.
     cbgk(oSetup);
-    var salesSetup = cvzu((CDPersistentSetup*) oSetup);
+    var salesSetup = GetSalesSetup((CDPersistentSetup*) oSetup);
     // The currency index is narrowed to sbyte for the sales setup and the cvzc sub-object, but to
-    // short for cxdw, so it must fit in an sbyte for all three to agree.
+    // short for the setup's own, so it must fit in an sbyte for all three to agree.
     sbyte baseCurrency = (sbyte) iBaseCurrency;
-    cvzm(salesSetup, baseCurrency);
-    cvyx(cvzc((CDPersistentSetup*) oSetup), baseCurrency);
-    cxdw((CDPersistentSetup*) oSetup, (short) iBaseCurrency);
+    SetBaseCurrency(salesSetup, baseCurrency);
+    SetBaseCurrency(cvzc((CDPersistentSetup*) oSetup), baseCurrency);
+    SetBaseCurrency((CDPersistentSetup*) oSetup, (short) iBaseCurrency);
     cxdv((CDPersistentSetup*) oSetup, 0);
     cxdu((CDPersistentSetup*) oSetup, 0);
     // cxdt gets 1 only when cuwf returns exactly 1. Any other result writes 0.
@@ -284,10 +284,10 @@ internal partial class Module1
     {
       cxdt((CDPersistentSetup*) oSetup, 0);
     }
-    var companySetup = cqmi((CDPersistentSetup*) oSetup);
-    sbyte* companyName = cpew(Name);
-    cvxu(companySetup, companyName);
-    cvte((CDPersistentSetup*) oSetup, cpew(CountryCode));
+    var companySetup = GetCompanySetup((CDPersistentSetup*) oSetup);
+    sbyte* companyName = GetText(Name);
+    SetCompanyName(companySetup, companyName);
+    SetCountryCode((CDPersistentSetup*) oSetup, GetText(CountryCode));
     cbgj(oSetup);
     // When bVCA is set, cozl picks CashReceipts over CashAccounting, and cvrx is then set to 1.
     // When bVCA is clear, the scheme is Standard and cvrx is not written.
@@ -295,37 +295,37 @@ internal partial class Module1
     {
       if (cozl((DDataContext*) ((nint) context + 4)))
       {
-        cvul((CDPersistentSetup*) oSetup, eVATScheme.eVATScheme.CashReceipts);
+        SetVatScheme((CDPersistentSetup*) oSetup, eVATScheme.eVATScheme.CashReceipts);
       }
       else
       {
-        cvul((CDPersistentSetup*) oSetup, eVATScheme.eVATScheme.CashAccounting);
+        SetVatScheme((CDPersistentSetup*) oSetup, eVATScheme.eVATScheme.CashAccounting);
       }
       cvrx((CDPersistentSetup*) oSetup, 1);
     }
     else
     {
-      cvul((CDPersistentSetup*) oSetup, eVATScheme.eVATScheme.Standard);
+      SetVatScheme((CDPersistentSetup*) oSetup, eVATScheme.eVATScheme.Standard);
     }
     // The unsigned cast makes one test reject both negatives and values above 11. For example, -1
     // and 12 both store 0, while 11 is kept.
     if ((uint) iYEMonth <= 11u)
     {
-      cxds((CDPersistentSetup*) oSetup, (sbyte) iYEMonth);
+      SetYearEndMonth((CDPersistentSetup*) oSetup, (sbyte) iYEMonth);
     }
     else
     {
-      cxds((CDPersistentSetup*) oSetup, 0);
+      SetYearEndMonth((CDPersistentSetup*) oSetup, 0);
     }
     // Values below 1970 are taken as an offset from 1970, so 5 becomes 1975. Larger values are
     // stored as given.
     if (iFinancialYear < 1970)
     {
-      cvvb((CDPersistentSetup*) oSetup, (short) (iFinancialYear + 1970));
+      SetFinancialYear((CDPersistentSetup*) oSetup, (short) (iFinancialYear + 1970));
     }
     else
     {
-      cvvb((CDPersistentSetup*) oSetup, (short) iFinancialYear);
+      SetFinancialYear((CDPersistentSetup*) oSetup, (short) iFinancialYear);
     }
     // cxdr is only ever set to 1 here. When cqqp is false, the setup keeps whatever value it
     // already held.
@@ -333,7 +333,7 @@ internal partial class Module1
     {
       cxdr((CDPersistentSetup*) oSetup, 1);
     }
-    cvss((CDPersistentSetup*) oSetup, businessType);
+    SetBusinessType((CDPersistentSetup*) oSetup, businessType);
   }
 
   /// <summary>
@@ -404,13 +404,13 @@ internal partial class Module1
   }
 
   /// <summary>
-  /// Copies a VAT return tax code. ccwt copies the CBTax base up to offset 136, followed by a
+  /// Copies a VAT return tax code. AssignTax copies the CBTax base up to offset 136, followed by a
   /// double at 136 and the int at 172.
   /// </summary>
   internal static unsafe CBVATReturnTaxCode* chtk(CBVATReturnTaxCode* target, CBVATReturnTaxCode* 
     source)
   {
-    ccwt((CBTax*) target, (CBTax*) source);
+    AssignTax((CBTax*) target, (CBTax*) source);
     *(double *) ((nint) target + 136) = *(double *) ((nint) source + 136);
     // The seven jih members at 144 to 168, 4 bytes apart, are the same lists that cjdm, cjdn and
     // cjdo walk.
@@ -705,22 +705,22 @@ internal partial class Module1
   }
 
   /// <summary>
-  /// Copies a VAT transfer and returns target. cpgb copies the CRefCountObject base first, then a
+  /// Copies a VAT transfer and returns target. AssignRefCountObject copies the CRefCountObject base first, then a
   /// ushort at 16, two strings, three doubles and four embedded members through their helpers.
   /// </summary>
   internal static unsafe SBD.Line50.Financials.CVatTransfer* cnmr(SBD.Line50.Financials.CVatTransfer* target, 
     SBD.Line50.Financials.CVatTransfer* source)
   {
-    cpgb((CRefCountObject*) target, (CRefCountObject*) source);
+    AssignRefCountObject((CRefCountObject*) target, (CRefCountObject*) source);
     *(ushort *) ((nint) target + 16) = *(ushort *) ((nint) source + 16);
     AssignString((CSGString*) ((nint) target + 20), (CSGString*) ((nint) source + 20));
     AssignString((CSGString*) ((nint) target + 24), (CSGString*) ((nint) source + 24));
     *(double *) ((nint) target + 32) = *(double *) ((nint) source + 32);
     *(double *) ((nint) target + 40) = *(double *) ((nint) source + 40);
     *(double *) ((nint) target + 48) = *(double *) ((nint) source + 48);
-    // The CDContext member at 56 is copied with cpga, and the three members after it each use
+    // The CDContext member at 56 is copied with AssignContext, and the three members after it each use
     // their own helper.
-    cpga((CDContext*) ((nint) target + 56), (CDContext*) ((nint) source + 56));
+    AssignContext((CDContext*) ((nint) target + 56), (CDContext*) ((nint) source + 56));
     cykz((jey*) ((nint) target + 68), (jey*) ((nint) source + 68));
     cxaa((iwm*) ((nint) target + 72), (iwm*) ((nint) source + 72));
     cykx((jev*) ((nint) target + 76), (jev*) ((nint) source + 76));

@@ -389,7 +389,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Chooses a price by the method code from ctvb; ctux supplies the record's value. Codes 0 and
+	/// Chooses a price by the method code from GetPricingMethod; GetPriceValue supplies the record's value. Codes 0 and
 	/// unknown codes return that value. Code 1 returns dfSales. Code 2 takes a percent off sales,
 	/// so value 10 and sales 50 give 45. Code 3 takes an amount off sales, clamped so value 8 and
 	/// sales 5 give 0. Code 4 adds a percent to cost, so value 25 and cost 20 give 25. Code 5 adds
@@ -397,22 +397,22 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static double btee(CBPrice* self, double dfCost, double dfSales, int iUnitDP)
 	{
-		eSLPRCM eslprcm = ctvb((CDPersistentPrice*)self);
+		eSLPRCM eslprcm = GetPricingMethod((CDPersistentPrice*)self);
 		double result;
 		switch ((int)eslprcm)
 		{
 		case 0:
-			result = ctux((CDPersistentPrice*)self);
+			result = GetPriceValue((CDPersistentPrice*)self);
 			break;
 		case 1:
 			result = dfSales;
 			break;
 		case 2:
-			result = (1.0 - ctux((CDPersistentPrice*)self) / 100.0) * dfSales;
+			result = (1.0 - GetPriceValue((CDPersistentPrice*)self) / 100.0) * dfSales;
 			break;
 		case 3:
 		{
-			double reduced = dfSales - ctux((CDPersistentPrice*)self);
+			double reduced = dfSales - GetPriceValue((CDPersistentPrice*)self);
 			if (reduced < 0.0)
 			{
 				reduced = 0.0;
@@ -421,28 +421,28 @@ internal partial class Module1
 			break;
 		}
 		case 4:
-			result = (ctux((CDPersistentPrice*)self) / 100.0 + 1.0) * dfCost;
+			result = (GetPriceValue((CDPersistentPrice*)self) / 100.0 + 1.0) * dfCost;
 			break;
 		case 5:
-			result = ctux((CDPersistentPrice*)self) + dfCost;
+			result = GetPriceValue((CDPersistentPrice*)self) + dfCost;
 			break;
 		case 6:
-			result = (ctux((CDPersistentPrice*)self) / 100.0 + 1.0) * dfSales;
+			result = (GetPriceValue((CDPersistentPrice*)self) / 100.0 + 1.0) * dfSales;
 			break;
 		default:
-			result = ctux((CDPersistentPrice*)self);
+			result = GetPriceValue((CDPersistentPrice*)self);
 			break;
 		}
 		return result;
 	}
 
 	/// <summary>
-	/// Copies CBProjectTotals and returns self. cpgb copies the CRefCountObject base, cufp copies
+	/// Copies CBProjectTotals and returns self. AssignRefCountObject copies the CRefCountObject base, cufp copies
 	/// the member at 16, and twelve doubles from 24 to 112 are copied raw.
 	/// </summary>
 	internal unsafe static CBProjectTotals* buqs(CBProjectTotals* self, CBProjectTotals* source)
 	{
-		cpgb((CRefCountObject*)self, (CRefCountObject*)source);
+		AssignRefCountObject((CRefCountObject*)self, (CRefCountObject*)source);
 		cufp((hej*)((byte*)self + 16), (hej*)((byte*)source + 16));
 		*(double*)((byte*)self + 24) = *(double*)((byte*)source + 24);
 		*(double*)((byte*)self + 32) = *(double*)((byte*)source + 32);
@@ -528,13 +528,13 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Copies a HostedNCACompanyCreationInfo and returns self. cpgb copies the base and bywh copies
+	/// Copies a HostedNCACompanyCreationInfo and returns self. AssignRefCountObject copies the base and bywh copies
 	/// the member at 20. Four 24-byte members at offsets 32, 56, 80 and 104 go through atwk, and
 	/// two single bytes at 16 and 128 are copied raw.
 	/// </summary>
 	internal unsafe static HostedNCACompanyCreationInfo* byvp(HostedNCACompanyCreationInfo* self, HostedNCACompanyCreationInfo* source)
 	{
-		cpgb((CRefCountObject*)self, (CRefCountObject*)source);
+		AssignRefCountObject((CRefCountObject*)self, (CRefCountObject*)source);
 		*((byte*)self + 16) = *((byte*)source + 16);
 		bywh((hxf*)((byte*)self + 20), (hxf*)((byte*)source + 20));
 		atwk((abv*)((byte*)self + 32), (abv*)((byte*)source + 32));
@@ -658,48 +658,48 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Sets fifteen values on the sub-object returned by cvwk. cvwk is called again before each
+	/// Sets fifteen values on the sub-object returned by GetSetupOptions. GetSetupOptions is called again before each
 	/// setter. Most values become 1; cvwc and cvvw become 0 and cvvx becomes 2. The method always
 	/// returns true.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool cbgh(CBSetup* self)
 	{
-		cvwl(cvwk((CDPersistentSetup*)self), 1);
-		cvwj(cvwk((CDPersistentSetup*)self), 1);
-		cvwi(cvwk((CDPersistentSetup*)self), 1);
-		cvwh(cvwk((CDPersistentSetup*)self), 1);
-		cvwg(cvwk((CDPersistentSetup*)self), 1);
-		cvwf(cvwk((CDPersistentSetup*)self), 1);
-		cvwe(cvwk((CDPersistentSetup*)self), 1);
-		cvwd(cvwk((CDPersistentSetup*)self), 1);
-		cvwc(cvwk((CDPersistentSetup*)self), 0);
-		cvwb(cvwk((CDPersistentSetup*)self), 1);
-		cvwa(cvwk((CDPersistentSetup*)self), 1);
-		cvvz(cvwk((CDPersistentSetup*)self), 1);
-		cvvy(cvwk((CDPersistentSetup*)self), 1);
-		cvvx(cvwk((CDPersistentSetup*)self), 2);
-		cvvw(cvwk((CDPersistentSetup*)self), 0);
+		cvwl(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwj(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwi(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwh(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwg(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwf(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwe(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwd(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwc(GetSetupOptions((CDPersistentSetup*)self), 0);
+		cvwb(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvwa(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvvz(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvvy(GetSetupOptions((CDPersistentSetup*)self), 1);
+		cvvx(GetSetupOptions((CDPersistentSetup*)self), 2);
+		cvvw(GetSetupOptions((CDPersistentSetup*)self), 0);
 		return true;
 	}
 
 	/// <summary>
-	/// Sets four dates on the cvqy sub-object to setupDate and clears two others to 0. It then sets
-	/// the date read by cvqk. A stored non-zero value is kept. A zero value counts as unset and is
+	/// Sets four of the setup's dates to setupDate and clears two others to 0. It then sets
+	/// the settlements-created date. A stored non-zero value is kept. A zero value counts as unset and is
 	/// replaced by setupDate when the override flag is true, or by setupDate + 1.0 otherwise;
 	/// setupDate 45000 with no override gives 45001.
 	/// </summary>
 	internal unsafe static void cbhp(CBSetup* self, double setupDate, [MarshalAs(UnmanagedType.U1)] bool overrideSettlementsCreatedDate)
 	{
-		cvqq(cvqy((CDPersistentSetup*)self), setupDate);
-		cvqp(cvqy((CDPersistentSetup*)self), setupDate);
-		cvqo(cvqy((CDPersistentSetup*)self), setupDate);
-		cvqn(cvqy((CDPersistentSetup*)self), setupDate);
-		cvqm(cvqy((CDPersistentSetup*)self), 0.0);
-		cvql(cvqy((CDPersistentSetup*)self), 0.0);
+		cvqq(GetSetupDates((CDPersistentSetup*)self), setupDate);
+		cvqp(GetSetupDates((CDPersistentSetup*)self), setupDate);
+		cvqo(GetSetupDates((CDPersistentSetup*)self), setupDate);
+		cvqn(GetSetupDates((CDPersistentSetup*)self), setupDate);
+		cvqm(GetSetupDates((CDPersistentSetup*)self), 0.0);
+		cvql(GetSetupDates((CDPersistentSetup*)self), 0.0);
 		// This read happens after cvqm and cvql have written zeros, so any link between those
-		// setters and cvqk affects what counts as already set.
-		double settlementsDate = cvqk(cvqy((CDPersistentSetup*)self));
+		// setters and GetSettlementsCreatedDate affects what counts as already set.
+		double settlementsDate = GetSettlementsCreatedDate(GetSetupDates((CDPersistentSetup*)self));
 		double dValue;
 		if (overrideSettlementsCreatedDate)
 		{
@@ -720,7 +720,7 @@ internal partial class Module1
 		{
 			dValue = setupDate + 1.0;
 		}
-		cvqj(cvqy((CDPersistentSetup*)self), dValue);
+		SetSettlementsCreatedDate(GetSetupDates((CDPersistentSetup*)self), dValue);
 	}
 
 	/// <summary>
@@ -787,7 +787,7 @@ internal partial class Module1
 	internal unsafe static bool cdia(CBTranhead* self)
 	{
 		bool result = false;
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)self);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)self);
 		switch ((int)transactionType)
 		{
 		case 3:
@@ -815,7 +815,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool cdic(CBTranhead* self)
 	{
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)self);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)self);
 		switch ((int)transactionType)
 		{
 		case 1:
@@ -840,7 +840,7 @@ internal partial class Module1
 	internal unsafe static bool cdid(CBTranhead* self)
 	{
 		bool result = false;
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)self);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)self);
 		switch ((int)transactionType)
 		{
 		case 1:
@@ -868,7 +868,7 @@ internal partial class Module1
 	internal unsafe static bool cdie(CBTranhead* self)
 	{
 		bool result = false;
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)self);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)self);
 		switch ((int)transactionType)
 		{
 		case 6:
@@ -891,7 +891,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool cdoy(CBTranhead* self)
 	{
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)self);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)self);
 		bool flag;
 		switch ((int)transactionType)
 		{
@@ -940,7 +940,7 @@ internal partial class Module1
 	internal unsafe static bool cdpb(CBTranhead* self)
 	{
 		bool result = false;
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)self);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)self);
 		switch ((int)transactionType)
 		{
 		case 3:
@@ -970,7 +970,7 @@ internal partial class Module1
 	internal unsafe static bool cdpf(CBTranhead* self)
 	{
 		bool result = false;
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)self);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)self);
 		switch ((int)transactionType)
 		{
 		case 3:
@@ -1000,20 +1000,20 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void cdqa(CBTranhead* self, CBTranhead* header, double paid)
 	{
-		eTransaction.eTransaction transactionType = cplr((CDPersistentTranhead*)header);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTranhead*)header);
 		switch ((int)transactionType)
 		{
 		case 3:
-			cqvh((CDPersistentTranhead*)header, (eTransaction.eTransaction)4);
+			SetTransactionType((CDPersistentTranhead*)header, (eTransaction.eTransaction)4);
 			break;
 		case 5:
-			cqvh((CDPersistentTranhead*)header, (eTransaction.eTransaction)2);
+			SetTransactionType((CDPersistentTranhead*)header, (eTransaction.eTransaction)2);
 			break;
 		case 8:
-			cqvh((CDPersistentTranhead*)header, (eTransaction.eTransaction)9);
+			SetTransactionType((CDPersistentTranhead*)header, (eTransaction.eTransaction)9);
 			break;
 		case 10:
-			cqvh((CDPersistentTranhead*)header, (eTransaction.eTransaction)7);
+			SetTransactionType((CDPersistentTranhead*)header, (eTransaction.eTransaction)7);
 			break;
 		}
 		cwtf((CDPersistentTranhead*)header, Round(cvnb((CDPersistentTranhead*)header) - paid, 2));
@@ -1031,7 +1031,7 @@ internal partial class Module1
 		{
 			paidInFull = 0;
 		}
-		cwsd((CDPersistentTranhead*)header, paidInFull);
+		SetPaidInFull((CDPersistentTranhead*)header, paidInFull);
 	}
 
 	/// <summary>
@@ -1041,20 +1041,20 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void cdqb(CBTranhead* self, CBTransplit* header, double paid)
 	{
-		eTransaction.eTransaction transactionType = crlt((CDPersistentTransplit*)header);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTransplit*)header);
 		switch ((int)transactionType)
 		{
 		case 3:
-			cqsr((CDPersistentTransplit*)header, (eTransaction.eTransaction)4);
+			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)4);
 			break;
 		case 5:
-			cqsr((CDPersistentTransplit*)header, (eTransaction.eTransaction)2);
+			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)2);
 			break;
 		case 8:
-			cqsr((CDPersistentTransplit*)header, (eTransaction.eTransaction)9);
+			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)9);
 			break;
 		case 10:
-			cqsr((CDPersistentTransplit*)header, (eTransaction.eTransaction)7);
+			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)7);
 			break;
 		}
 		cqsp((CDPersistentTransplit*)header, Round(cwsu((CDPersistentTransplit*)header) - paid, 2));
@@ -1069,7 +1069,7 @@ internal partial class Module1
 		{
 			paidInFull = 0;
 		}
-		cwmk((CDPersistentTransplit*)header, paidInFull);
+		SetPaidInFull((CDPersistentTransplit*)header, paidInFull);
 	}
 
 	/// <summary>
@@ -1088,9 +1088,9 @@ internal partial class Module1
 			*(sbyte*)((byte*)self + 126) = 1;
 			if (cenv(self) == expected)
 			{
-				if (crlt((CDPersistentTransplit*)self) != (eTransaction.eTransaction)1 && crlt((CDPersistentTransplit*)self) != (eTransaction.eTransaction)6)
+				if (GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)1 && GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)6)
 				{
-					if (crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)2 || crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)7 || crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)4 || crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)9)
+					if (GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)2 || GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)7 || GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)4 || GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)9)
 					{
 						double total = cquc((CDPersistentTransplit*)self) + cqub((CDPersistentTransplit*)self);
 						*(double*)((byte*)self + 128) = Round(total - cwsu((CDPersistentTransplit*)self), 2);
@@ -1125,9 +1125,9 @@ internal partial class Module1
 			*(sbyte*)((byte*)self + 144) = 1;
 			if (cenv(self) == expected)
 			{
-				if (crlt((CDPersistentTransplit*)self) != (eTransaction.eTransaction)1 && crlt((CDPersistentTransplit*)self) != (eTransaction.eTransaction)6)
+				if (GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)1 && GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)6)
 				{
-					if (crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)2 || crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)7 || crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)4 || crlt((CDPersistentTransplit*)self) == (eTransaction.eTransaction)9)
+					if (GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)2 || GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)7 || GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)4 || GetTransactionType((CDPersistentTransplit*)self) == (eTransaction.eTransaction)9)
 					{
 						double total = cwst((CDPersistentTransplit*)self) + cwss((CDPersistentTransplit*)self);
 						*(double*)((byte*)self + 152) = Round(total - cwsr((CDPersistentTransplit*)self), 2);

@@ -55,16 +55,16 @@ internal partial class Module1
 
     /// <summary>
     /// Reads the stored access level for a screen type code. The access object is viewed as a
-    /// CDPersistentAccess, cpeg yields its access options map, and the getter chosen by the code
+    /// CDPersistentAccess, GetAccessOptionsMap yields its access options map, and the getter chosen by the code
     /// reads one entry from that map. Any code without a case returns -1 instead of a getter
     /// result.
     /// </summary>
     internal static unsafe int aunb(CBAccess* access, int iType)
     {
         int _retValue;
-        // The map is fetched before the code is checked, so access is always passed to cpeg, even
+        // The map is fetched before the code is checked, so access is always passed to GetAccessOptionsMap, even
         // when the code turns out to be unknown.
-        accessoptionsmap* accessMap = cpeg((CDPersistentAccess*)access);
+        accessoptionsmap* accessMap = GetAccessOptionsMap((CDPersistentAccess*)access);
 
         switch (iType)
         {
@@ -206,7 +206,7 @@ internal partial class Module1
         // to false.
         _retValue = true;
 
-        accessMap = cpeg((CDPersistentAccess*)access);
+        accessMap = GetAccessOptionsMap((CDPersistentAccess*)access);
 
         switch (iType)
         {
@@ -326,7 +326,7 @@ internal partial class Module1
             case 386:
                 cpcg(accessMap, (sbyte)iIndex);
                 break;
-            // An unlisted code calls no setter and returns false, although cpeg has already been
+            // An unlisted code calls no setter and returns false, although GetAccessOptionsMap has already been
             // called on access.
             default:
                 _retValue = false;

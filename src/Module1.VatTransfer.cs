@@ -36,7 +36,7 @@ internal partial class Module1
 	internal unsafe static bool IsExtendedVatMode(DDataContext* dataContext) => dataContext->extendedVatMode != 0;
 
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static CSGString* AssignString(CSGString* target, CSGString* source) => AssignString(target, cpew(source));
+	internal unsafe static CSGString* AssignString(CSGString* target, CSGString* source) => AssignString(target, GetText(source));
 
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CSGString* AssignString(CSGString* target, sbyte* source)

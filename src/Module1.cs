@@ -257,19 +257,19 @@ internal unsafe partial class Module1
    internal static unsafe bool aumb(CBAccess* a, std.abv* hash)
    {
       var first = (*(sbyte*)(((IntPtr)(dahz((std.aco*)hash)) + 3)));
-      if (coze(cpeg((CDPersistentAccess*)a)) == first)
+      if (coze(GetAccessOptionsMap((CDPersistentAccess*)a)) == first)
       {
          var second = (*(sbyte*)(((IntPtr)(dahz((std.aco*)hash)) + 8)));
-         if (cozd(cpeg((CDPersistentAccess*)a)) == second)
+         if (cozd(GetAccessOptionsMap((CDPersistentAccess*)a)) == second)
          {
             var third = (*(sbyte*)(((IntPtr)(dahz((std.aco*)hash)) + 11)));
-            if (cozc(cpeg((CDPersistentAccess*)a)) == third)
+            if (cozc(GetAccessOptionsMap((CDPersistentAccess*)a)) == third)
             {
                var fourth = (*(sbyte*)(((IntPtr)(dahz((std.aco*)hash)) + 21)));
-               if (cozb(cpeg((CDPersistentAccess*)a)) == fourth)
+               if (cozb(GetAccessOptionsMap((CDPersistentAccess*)a)) == fourth)
                {
                   var fifth = (*(sbyte*)(((IntPtr)(dahz((std.aco*)hash)) + 27)));
-                  if (coza(cpeg((CDPersistentAccess*)a)) == fifth)
+                  if (coza(GetAccessOptionsMap((CDPersistentAccess*)a)) == fifth)
                   {
                      return true;
                   }

@@ -10,7 +10,7 @@ namespace Security.Tests
 	public unsafe class CopierTests
 	{
 		// A layout lists the members that are not plain raw copies: g = gap bytes the copier must not
-		// write (0-3 the AssignObject vtable slot, 0-7 the cpgb vtable and reference count),
+		// write (0-3 the AssignObject vtable slot, 0-7 the AssignRefCountObject vtable and reference count),
 		// s = CSGString, a = std string (24 bytes), r = reference member. Every other byte is copied raw.
 		[Theory]
 		[InlineData("bhqa", "g9-11 s32 a76")]

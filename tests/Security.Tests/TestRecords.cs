@@ -32,7 +32,7 @@ namespace Security.Tests
 				Module1.AssignString(s, chars);
 		}
 
-		internal static string Text(CSGString* s) => Encoding.Latin1.GetString(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)Module1.cpew(s)));
+		internal static string Text(CSGString* s) => Encoding.Latin1.GetString(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)Module1.GetText(s)));
 
 		internal static string Text(std.abv* s) => Encoding.Latin1.GetString((byte*)Module1.dahz((std.aco*)s), (int)((std.aco*)s)->size);
 	}
