@@ -15,105 +15,75 @@ internal partial class Module1 {
     /// </summary>
     internal static unsafe int aund(CBAccess* a, int iType) {
         CDPersistentAccess* access;
-        accessoptionsmap* accessoptionsmapPtr;
-        int iReturn;
+        accessoptionsmap* accessMap;
 
         // The CBAccess pointer is reinterpreted as CDPersistentAccess without any check, so the
         // caller must pass memory that really holds that layout.
         access = (CDPersistentAccess*)a;
-        // The pointer returned by GetAccessOptionsMap is cast to accessoptionsmap*, and every helper below reads
-        // from or writes to that map.
-        accessoptionsmapPtr = (accessoptionsmap*)GetAccessOptionsMap(access);
+        // Every helper below reads from or writes to the map that GetAccessOptionsMap returns.
+        accessMap = GetAccessOptionsMap(access);
         // Codes are not contiguous: 91, then runs from 256 to 386 with gaps; any value not listed,
         // such as 262 or 0, falls through to the final return.
         switch (iType) {
             case 91:
-                iReturn = coxi(accessoptionsmapPtr);
-                return iReturn;
+                return coxi(accessMap);
             case 256:
-                iReturn = coxz(accessoptionsmapPtr);
-                return iReturn;
+                return coxz(accessMap);
             case 257:
-                iReturn = coxx(accessoptionsmapPtr);
-                return iReturn;
+                return coxx(accessMap);
             case 258:
-                iReturn = coxv(accessoptionsmapPtr);
-                return iReturn;
+                return coxv(accessMap);
             case 259:
-                iReturn = coxu(accessoptionsmapPtr);
-                return iReturn;
+                return coxu(accessMap);
             case 260:
             // Codes 260 and 375 share one case, so both read the same option through coxg; the
             // setter below joins them the same way.
             case 375:
-                iReturn = coxg(accessoptionsmapPtr);
-                return iReturn;
+                return coxg(accessMap);
             case 261:
-                iReturn = coxt(accessoptionsmapPtr);
-                return iReturn;
+                return coxt(accessMap);
             case 267:
-                iReturn = coxr(accessoptionsmapPtr);
-                return iReturn;
+                return coxr(accessMap);
             case 268:
-                iReturn = coxp(accessoptionsmapPtr);
-                return iReturn;
+                return coxp(accessMap);
             case 285:
-                iReturn = coxk(accessoptionsmapPtr);
-                return iReturn;
+                return coxk(accessMap);
             case 288:
-                iReturn = coxn(accessoptionsmapPtr);
-                return iReturn;
+                return coxn(accessMap);
             case 306:
-                iReturn = coxm(accessoptionsmapPtr);
-                return iReturn;
+                return coxm(accessMap);
             case 329:
-                iReturn = coxl(accessoptionsmapPtr);
-                return iReturn;
+                return coxl(accessMap);
             case 334:
-                iReturn = coxq(accessoptionsmapPtr);
-                return iReturn;
+                return coxq(accessMap);
             case 335:
-                iReturn = coxj(accessoptionsmapPtr);
-                return iReturn;
+                return coxj(accessMap);
             case 338:
-                iReturn = coxs(accessoptionsmapPtr);
-                return iReturn;
+                return coxs(accessMap);
             case 339:
-                iReturn = coxo(accessoptionsmapPtr);
-                return iReturn;
+                return coxo(accessMap);
             case 344:
-                iReturn = coxh(accessoptionsmapPtr);
-                return iReturn;
+                return coxh(accessMap);
             case 362:
-                iReturn = coxy(accessoptionsmapPtr);
-                return iReturn;
+                return coxy(accessMap);
             case 363:
-                iReturn = coxw(accessoptionsmapPtr);
-                return iReturn;
+                return coxw(accessMap);
             case 379:
-                iReturn = coxf(accessoptionsmapPtr);
-                return iReturn;
+                return coxf(accessMap);
             case 380:
-                iReturn = coxe(accessoptionsmapPtr);
-                return iReturn;
+                return coxe(accessMap);
             case 381:
-                iReturn = coxd(accessoptionsmapPtr);
-                return iReturn;
+                return coxd(accessMap);
             case 382:
-                iReturn = coxc(accessoptionsmapPtr);
-                return iReturn;
+                return coxc(accessMap);
             case 383:
-                iReturn = coxb(accessoptionsmapPtr);
-                return iReturn;
+                return coxb(accessMap);
             case 384:
-                iReturn = coxa(accessoptionsmapPtr);
-                return iReturn;
+                return coxa(accessMap);
             case 385:
-                iReturn = cowz(accessoptionsmapPtr);
-                return iReturn;
+                return cowz(accessMap);
             case 386:
-                iReturn = cowy(accessoptionsmapPtr);
-                return iReturn;
+                return cowy(accessMap);
         }
         // Reached only for unrecognised codes; for example iType 262 matches no case and the
         // caller gets -1.
@@ -126,109 +96,103 @@ internal partial class Module1 {
     /// </summary>
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool aune(CBAccess* a, int iType, int iIndex) {
-        bool getDatasetItem;
-
-        // Starts as true so every matched case can return it unchanged; it becomes false only
-        // after the switch finds no match.
-        getDatasetItem = true;
         CDPersistentAccess* access = (CDPersistentAccess*)a;
-        accessoptionsmap* accessoptionsmapPtr;
-        accessoptionsmapPtr = (accessoptionsmap*)GetAccessOptionsMap(access);
+        accessoptionsmap* accessMap;
+        accessMap = GetAccessOptionsMap(access);
         // The case list mirrors aund exactly, but each code calls a separate write helper whose
         // name differs from its read partner, so both switches must be kept in step by hand.
         switch (iType) {
             case 91:
                 // iIndex is narrowed to sbyte before the write; 1 stays 1, while under C#'s
                 // default unchecked conversion 200 keeps only its low eight bits and becomes -56.
-                cpcv(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpcv(accessMap, (sbyte)iIndex);
+                return true;
             case 256:
-                cpef(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpef(accessMap, (sbyte)iIndex);
+                return true;
             case 257:
-                cped(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cped(accessMap, (sbyte)iIndex);
+                return true;
             case 258:
-                cpeb(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpeb(accessMap, (sbyte)iIndex);
+                return true;
             case 259:
-                cpdx(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdx(accessMap, (sbyte)iIndex);
+                return true;
             case 260:
             // As in the getter, 260 and 375 both write through cpdz, so setting either code
             // changes the value that the other one reads back.
             case 375:
-                cpdz(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdz(accessMap, (sbyte)iIndex);
+                return true;
             case 261:
-                cpdv(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdv(accessMap, (sbyte)iIndex);
+                return true;
             case 267:
-                cpdt(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdt(accessMap, (sbyte)iIndex);
+                return true;
             case 268:
-                cpdr(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdr(accessMap, (sbyte)iIndex);
+                return true;
             case 285:
-                cpcz(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpcz(accessMap, (sbyte)iIndex);
+                return true;
             case 288:
-                cpdp(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdp(accessMap, (sbyte)iIndex);
+                return true;
             case 306:
-                cpdn(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdn(accessMap, (sbyte)iIndex);
+                return true;
             case 329:
-                cpdf(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdf(accessMap, (sbyte)iIndex);
+                return true;
             case 334:
-                cpdl(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdl(accessMap, (sbyte)iIndex);
+                return true;
             case 335:
-                cpcx(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpcx(accessMap, (sbyte)iIndex);
+                return true;
             case 338:
-                cpdj(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdj(accessMap, (sbyte)iIndex);
+                return true;
             case 339:
-                cpdh(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdh(accessMap, (sbyte)iIndex);
+                return true;
             case 344:
-                cpct(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpct(accessMap, (sbyte)iIndex);
+                return true;
             case 362:
-                cpdd(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdd(accessMap, (sbyte)iIndex);
+                return true;
             case 363:
-                cpdb(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpdb(accessMap, (sbyte)iIndex);
+                return true;
             case 379:
-                cowx(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cowx(accessMap, (sbyte)iIndex);
+                return true;
             case 380:
-                coww(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                coww(accessMap, (sbyte)iIndex);
+                return true;
             case 381:
-                cpcq(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpcq(accessMap, (sbyte)iIndex);
+                return true;
             case 382:
-                cpco(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpco(accessMap, (sbyte)iIndex);
+                return true;
             case 383:
-                cpcm(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpcm(accessMap, (sbyte)iIndex);
+                return true;
             case 384:
-                cpck(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpck(accessMap, (sbyte)iIndex);
+                return true;
             case 385:
-                cpci(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpci(accessMap, (sbyte)iIndex);
+                return true;
             case 386:
-                cpcg(accessoptionsmapPtr, (sbyte)iIndex);
-                return getDatasetItem;
+                cpcg(accessMap, (sbyte)iIndex);
+                return true;
         }
         // No case matched, so no write helper was called and the options map is left untouched.
-        getDatasetItem = false;
-        return getDatasetItem;
+        return false;
     }
 }
