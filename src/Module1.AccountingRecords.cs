@@ -9,7 +9,6 @@
  */
 using System;
 using System.Runtime.InteropServices;
-using System.Runtime.CompilerServices;
 
 internal partial class Module1
 {
@@ -90,22 +89,17 @@ internal partial class Module1
   [return: MarshalAs(UnmanagedType.U1)]
   internal static unsafe bool ceqy(CBTransplit* transplit, std.abv* hash)
   {
-    sbyte char23;
-    sbyte char22;
-    sbyte char18;
-    sbyte char12;
-    sbyte char6;
     // The buffer from dahz must reach at least offset 23, because it is read there with no length
     // check.
-    if (cwvx((CDPersistentTransplit*) transplit) == (char6 = *(sbyte *) ((nint) dahz((std.aco*) hash) + 6)))
+    if (cwvx((CDPersistentTransplit*) transplit) == *(sbyte *) ((nint) dahz((std.aco*) hash) + 6))
     {
-      if (cwvw((CDPersistentTransplit*) transplit) == (char12 = *(sbyte *) ((nint) dahz((std.aco*) hash) + 12)))
+      if (cwvw((CDPersistentTransplit*) transplit) == *(sbyte *) ((nint) dahz((std.aco*) hash) + 12))
       {
-        if (cwvv((CDPersistentTransplit*) transplit) == (char18 = *(sbyte *) ((nint) dahz((std.aco*) hash) + 18)))
+        if (cwvv((CDPersistentTransplit*) transplit) == *(sbyte *) ((nint) dahz((std.aco*) hash) + 18))
         {
-          if (cwvu((CDPersistentTransplit*) transplit) == (char22 = *(sbyte *) ((nint) dahz((std.aco*) hash) + 22)))
+          if (cwvu((CDPersistentTransplit*) transplit) == *(sbyte *) ((nint) dahz((std.aco*) hash) + 22))
           {
-            if (cwvt((CDPersistentTransplit*) transplit) == (char23 = *(sbyte *) ((nint) dahz((std.aco*) hash) + 23)))
+            if (cwvt((CDPersistentTransplit*) transplit) == *(sbyte *) ((nint) dahz((std.aco*) hash) + 23))
             {
               return true;
             }
@@ -365,23 +359,23 @@ internal partial class Module1
   /// </summary>
   internal static unsafe void cgpv(CDocResult* result)
   {
-    *(int *) ((nint) result + 16) = (int) 0;
-    *(int *) ((nint) result + 20) = (int) 0;
-    *(int *) ((nint) result + 24) = (int) 0;
-    *(sbyte *) ((nint) result + 28) = (sbyte) 0;
-    *(sbyte *) ((nint) result + 29) = (sbyte) 0;
-    *(sbyte *) ((nint) result + 30) = (sbyte) 0;
-    *(sbyte *) ((nint) result + 31) = (sbyte) 0;
-    *(int *) ((nint) result + 32) = (int) 0;
-    *(sbyte *) ((nint) result + 36) = (sbyte) 0;
-    *(sbyte *) ((nint) result + 37) = (sbyte) 0;
-    *(sbyte *) ((nint) result + 38) = (sbyte) 0;
-    *(sbyte *) ((nint) result + 39) = (sbyte) 0;
-    *(double *) ((nint) result + 40) = (double) 0;
-    *(double *) ((nint) result + 48) = (double) 0;
-    *(sbyte *) ((nint) result + 56) = (sbyte) 0;
-    *(double *) ((nint) result + 64) = (double) 0;
-    *(double *) ((nint) result + 72) = (double) 0;
+    *(int *) ((nint) result + 16) = 0;
+    *(int *) ((nint) result + 20) = 0;
+    *(int *) ((nint) result + 24) = 0;
+    *(sbyte *) ((nint) result + 28) = 0;
+    *(sbyte *) ((nint) result + 29) = 0;
+    *(sbyte *) ((nint) result + 30) = 0;
+    *(sbyte *) ((nint) result + 31) = 0;
+    *(int *) ((nint) result + 32) = 0;
+    *(sbyte *) ((nint) result + 36) = 0;
+    *(sbyte *) ((nint) result + 37) = 0;
+    *(sbyte *) ((nint) result + 38) = 0;
+    *(sbyte *) ((nint) result + 39) = 0;
+    *(double *) ((nint) result + 40) = 0;
+    *(double *) ((nint) result + 48) = 0;
+    *(sbyte *) ((nint) result + 56) = 0;
+    *(double *) ((nint) result + 64) = 0;
+    *(double *) ((nint) result + 72) = 0;
   }
 
   /// <summary>
@@ -455,16 +449,13 @@ internal partial class Module1
     citw(cxsx((jih*) ((nint) taxCode + 148)), archivePath);
     citw(cxsx((jih*) ((nint) taxCode + 152)), archivePath);
     citw(cxsx((jih*) ((nint) taxCode + 156)), archivePath);
-    CBVATReturnTaxCode* optionalList;
-    // optionalList is only a holder for the member address and is cast straight back to jih*. The
-    // same test guards the member at 164.
-    if (cxsv((jih*) (optionalList = (CBVATReturnTaxCode*) ((nint) taxCode + 160))))
+    if (cxsv((jih*) ((nint) taxCode + 160)))
     {
-      citw(cxsx((jih*) optionalList), archivePath);
+      citw(cxsx((jih*) ((nint) taxCode + 160)), archivePath);
     }
-    if (cxsv((jih*) (optionalList = (CBVATReturnTaxCode*) ((nint) taxCode + 164))))
+    if (cxsv((jih*) ((nint) taxCode + 164)))
     {
-      citw(cxsx((jih*) optionalList), archivePath);
+      citw(cxsx((jih*) ((nint) taxCode + 164)), archivePath);
     }
     citw(cxsx((jih*) ((nint) taxCode + 168)), archivePath);
   }
@@ -479,14 +470,13 @@ internal partial class Module1
     citx(cxsx((jih*) ((nint) taxCode + 148)), archivePath);
     citx(cxsx((jih*) ((nint) taxCode + 152)), archivePath);
     citx(cxsx((jih*) ((nint) taxCode + 156)), archivePath);
-    CBVATReturnTaxCode* optionalList;
-    if (cxsv((jih*) (optionalList = (CBVATReturnTaxCode*) ((nint) taxCode + 160))))
+    if (cxsv((jih*) ((nint) taxCode + 160)))
     {
-      citx(cxsx((jih*) optionalList), archivePath);
+      citx(cxsx((jih*) ((nint) taxCode + 160)), archivePath);
     }
-    if (cxsv((jih*) (optionalList = (CBVATReturnTaxCode*) ((nint) taxCode + 164))))
+    if (cxsv((jih*) ((nint) taxCode + 164)))
     {
-      citx(cxsx((jih*) optionalList), archivePath);
+      citx(cxsx((jih*) ((nint) taxCode + 164)), archivePath);
     }
     citx(cxsx((jih*) ((nint) taxCode + 168)), archivePath);
   }
@@ -501,14 +491,13 @@ internal partial class Module1
     ciux(cxsx((jih*) ((nint) taxCode + 148)), writer);
     ciux(cxsx((jih*) ((nint) taxCode + 152)), writer);
     ciux(cxsx((jih*) ((nint) taxCode + 156)), writer);
-    CBVATReturnTaxCode* optionalList;
-    if (cxsv((jih*) (optionalList = (CBVATReturnTaxCode*) ((nint) taxCode + 160))))
+    if (cxsv((jih*) ((nint) taxCode + 160)))
     {
-      ciux(cxsx((jih*) optionalList), writer);
+      ciux(cxsx((jih*) ((nint) taxCode + 160)), writer);
     }
-    if (cxsv((jih*) (optionalList = (CBVATReturnTaxCode*) ((nint) taxCode + 164))))
+    if (cxsv((jih*) ((nint) taxCode + 164)))
     {
-      ciux(cxsx((jih*) optionalList), writer);
+      ciux(cxsx((jih*) ((nint) taxCode + 164)), writer);
     }
     ciux(cxsx((jih*) ((nint) taxCode + 168)), writer);
   }
@@ -522,7 +511,7 @@ internal partial class Module1
     // Return codes 0 and 80 return quietly. Code 12 makes three AtlThrow calls, codes 22 and 34 make
     // two, and any other code makes one. Every reporting path ends with the same value, and later
     // calls run only if AtlThrow returns.
-    switch (_mbslwr_s((byte*) _Str, _SizeInChars))
+    switch (_mbslwr_s(_Str, _SizeInChars))
     {
       case 0:
       case 80:
@@ -689,10 +678,9 @@ internal partial class Module1
       // The advance goes through add_to_field on the date itself, so the new day and weekday must be read
       // back from it.
       add_to_field(date, cron.detail.cron_field.day_of_month, 1);
-      // Offsets 12 and 24 are tm_mday and tm_wday in the standard tm layout. tm_wday counts from
-      // 0.
-      day_of_month = (uint)(*(int *) ((nint) date + 12));
-      day_of_week = (uint)(*(int *) ((nint) date + 24));
+      // tm_wday counts from 0.
+      day_of_month = (uint)date->tm_mday;
+      day_of_week = (uint)date->tm_wday;
       reset_all_fields(date, marked_fields);
       // The range test is repeated because the day read back after advancing is checked the same
       // way as the starting day.

@@ -1080,13 +1080,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static double cenq(CBTransplit* self)
 	{
-		bool expected = true;
 		*(double*)((byte*)self + 136) = 0.0;
 		if (*((byte*)self + 126) == 0)
 		{
 			*(double*)((byte*)self + 128) = 0.0;
 			*(sbyte*)((byte*)self + 126) = 1;
-			if (cenv(self) == expected)
+			if (cenv(self))
 			{
 				if (GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)1 && GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)6)
 				{
@@ -1117,13 +1116,12 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static double cenr(CBTransplit* self)
 	{
-		bool expected = true;
 		*(double*)((byte*)self + 160) = 0.0;
 		if (*((byte*)self + 144) == 0)
 		{
 			*(double*)((byte*)self + 152) = 0.0;
 			*(sbyte*)((byte*)self + 144) = 1;
-			if (cenv(self) == expected)
+			if (cenv(self))
 			{
 				if (GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)1 && GetTransactionType((CDPersistentTransplit*)self) != (eTransaction.eTransaction)6)
 				{

@@ -9,11 +9,9 @@
  */
 using System;
 using System.Runtime.InteropServices;
-using System.Security;
 
 internal partial class Module1
 {
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CDObject* AssignObject(CDObject* target, CDObject* source)
 	{
 		// Each object keeps its own vtable pointer at 0; the base members after it are copied.
@@ -21,87 +19,68 @@ internal partial class Module1
 		return target;
 	}
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static COMPANYDATAMODE GetCompanyDataMode(DDataContext* dataContext) => dataContext->companyDataMode;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CBVATLedgerRecord* GetVatLedgerRecord(jey* ledgerRecord) => (CBVATLedgerRecord*)NativeHandles.Pointer(ledgerRecord->handle);
 
 	/// <summary>
 	/// The answer decides between three amounts and two: it gates the offset 48 check in
 	/// IsVatTransferRequired and picks the ledger getters in LoadVatTransferAmounts.
 	/// </summary>
-	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsExtendedVatMode(DDataContext* dataContext) => dataContext->extendedVatMode != 0;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CSGString* AssignString(CSGString* target, CSGString* source) => AssignString(target, GetText(source));
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CSGString* AssignString(CSGString* target, sbyte* source)
 	{
 		target->text = NativeHandles.AddText(MemoryMarshal.CreateReadOnlySpanFromNullTerminated((byte*)source));
 		return target;
 	}
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CSGString* AssignString(CSGString* target, char* source)
 	{
 		target->text = NativeHandles.AddText(System.Text.Encoding.Latin1.GetBytes(new string(source)));
 		return target;
 	}
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CBVATReturnArchive* GetVatReturnArchive(jev* returnArchive) => (CBVATReturnArchive*)NativeHandles.Pointer(returnArchive->handle);
 
 	/// <summary>
 	/// IsVatTransferRequired tests this amount against the 5e-09 tolerance when the record is only
 	/// partly transferred.
 	/// </summary>
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetLedgerRecordAmount(CDPersistentVATLedgerRecord* record) => record->amount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static CBVATReturn* GetVatReturn(iwm* vatReturn) => (CBVATReturn*)NativeHandles.Pointer(vatReturn->handle);
 
 	/// <summary>
 	/// Guards the archive reads in LoadVatTransferAmounts; if this is false, the amounts come from
 	/// the ledger record even when it is fully transferred.
 	/// </summary>
-	[SuppressUnmanagedCodeSecurity]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool HasVatReturnArchive(jev* returnArchive) => returnArchive->handle != 0;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetLedgerStandardSecondAmount(CDPersistentVATLedgerRecord* record) => record->standardSecondAmount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetLedgerStandardFirstAmount(CDPersistentVATLedgerRecord* record) => record->standardFirstAmount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetLedgerExtendedSecondAmount(CDPersistentVATLedgerRecord* record) => record->extendedSecondAmount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetLedgerExtendedFirstAmount(CDPersistentVATLedgerRecord* record) => record->extendedFirstAmount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetLedgerExtendedThirdAmount(CDPersistentVATLedgerRecord* record) => record->extendedThirdAmount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetArchiveSecondAmount(CDPersistentVATReturnArchive* archive) => archive->secondAmount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetArchiveFirstAmount(CDPersistentVATReturnArchive* archive) => archive->firstAmount;
 
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static double GetArchiveThirdAmount(CDPersistentVATReturnArchive* archive) => archive->thirdAmount;
 
 	/// <summary>
 	/// The status drives both methods below: PART can make a transfer required, and ALL sends
 	/// loading to the archived return.
 	/// </summary>
-	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static eVatTransferedStatus.eVatTransferedStatus GetTransferedStatus(CDPersistentVATLedgerRecord* record) => record->transferedStatus;
 
 	/// <summary>
