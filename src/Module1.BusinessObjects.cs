@@ -1039,29 +1039,29 @@ internal partial class Module1
 	/// cqsp, the unrounded reduction through cwsr and cwml, and the paid-in-full test against cwst
 	/// + cwss. A negative rounded difference also counts as paid.
 	/// </summary>
-	internal unsafe static void cdqb(CBTranhead* self, CBTransplit* header, double paid)
+	internal unsafe static void cdqb(CBTranhead* self, CBTransplit* split, double paid)
 	{
-		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTransplit*)header);
+		eTransaction.eTransaction transactionType = GetTransactionType((CDPersistentTransplit*)split);
 		switch ((int)transactionType)
 		{
 		case 3:
-			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)4);
+			SetTransactionType((CDPersistentTransplit*)split, (eTransaction.eTransaction)4);
 			break;
 		case 5:
-			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)2);
+			SetTransactionType((CDPersistentTransplit*)split, (eTransaction.eTransaction)2);
 			break;
 		case 8:
-			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)9);
+			SetTransactionType((CDPersistentTransplit*)split, (eTransaction.eTransaction)9);
 			break;
 		case 10:
-			SetTransactionType((CDPersistentTransplit*)header, (eTransaction.eTransaction)7);
+			SetTransactionType((CDPersistentTransplit*)split, (eTransaction.eTransaction)7);
 			break;
 		}
-		cqsp((CDPersistentTransplit*)header, Round(cwsu((CDPersistentTransplit*)header) - paid, 2));
-		cwml((CDPersistentTransplit*)header, cwsr((CDPersistentTransplit*)header) - paid);
-		double total = cwst((CDPersistentTransplit*)header) + cwss((CDPersistentTransplit*)header);
+		cqsp((CDPersistentTransplit*)split, Round(cwsu((CDPersistentTransplit*)split) - paid, 2));
+		cwml((CDPersistentTransplit*)split, cwsr((CDPersistentTransplit*)split) - paid);
+		double total = cwst((CDPersistentTransplit*)split) + cwss((CDPersistentTransplit*)split);
 		int paidInFull;
-		if (Round(total - cwsr((CDPersistentTransplit*)header), 2) < 5e-09)
+		if (Round(total - cwsr((CDPersistentTransplit*)split), 2) < 5e-09)
 		{
 			paidInFull = 1;
 		}
@@ -1069,7 +1069,7 @@ internal partial class Module1
 		{
 			paidInFull = 0;
 		}
-		SetPaidInFull((CDPersistentTransplit*)header, paidInFull);
+		SetPaidInFull((CDPersistentTransplit*)split, paidInFull);
 	}
 
 	/// <summary>
