@@ -233,8 +233,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Sifts a hole at _Hole down a heap of _Bottom ushorts, then calls _Push_heap_by_index to place _Val. _Push_heap_by_index
-	/// also receives the starting index as the upper limit. While the hole is above lastParent, the
+	/// Sifts a hole at _Hole down a heap of _Bottom ushorts, then calls _Push_heap_by_index to place
+	/// _Val; it also receives the starting index as the upper limit. While the hole is above lastParent, the
 	/// larger of the two children moves up into it. The choice uses the built-in &lt; operator, and
 	/// _Pred only reaches _Push_heap_by_index.
 	/// </summary>

@@ -1,6 +1,7 @@
 /*
  * Stands in for outside code: the C runtime's checked memory and string routines (memcpy_s,
- * memmove_s, _strlwr_s, _mbslwr_s), ATL's "throw this HRESULT" helper (AtlThrow) and ATL's 8-byte thunk INSTRUCTION record. The routines return the C runtime's errno values:
+ * memmove_s, _strlwr_s, _mbslwr_s), ATL's "throw this HRESULT" helper (AtlThrow) and ATL's
+ * 8-byte thunk INSTRUCTION record. The routines return the C runtime's errno values:
  * 0 for success, 22 (EINVAL) for a null pointer or an unterminated string, 34 (ERANGE) for a
  * count larger than the destination.
  */
